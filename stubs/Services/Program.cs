@@ -1,0 +1,29 @@
+// The stand-in back end: hosts the services the client calls as ServiceHosts with
+// BasicHttpBinding at <BaseAddress><Name>.svc, the base address read from App.config.
+using System;
+using System.Configuration;
+using System.ServiceModel;
+
+namespace Insurer.Analytics.Services
+{
+    public static class Program
+    {
+        public static void Main(string[] args)
+        {
+            var baseAddress = new Uri(args.Length > 0 ? args[0] : ConfigurationManager.AppSettings["BaseAddress"]);
+            var schemaManager = new SchemaManagerService();
+            schemaManager.RegisterServer(new ServiceReferences.SchemaManagerService.ServerRegistrationDto { Name = ConfigurationManager.AppSettings["AnalysisServer"], Description = "In-memory analysis server" });
+            Host<ISchemaManagerService>(schemaManager, baseAddress, "SchemaManagerService");
+            Console.WriteLine("Services listening at {0}; Ctrl+C stops them.", baseAddress);
+            new System.Threading.ManualResetEvent(false).WaitOne();
+        }
+
+        public static ServiceHost Host<TContract>(object service, Uri baseAddress, string name)
+        {
+            var host = new ServiceHost(service, baseAddress);
+            host.AddServiceEndpoint(typeof(TContract), new BasicHttpBinding { MaxReceivedMessageSize = int.MaxValue }, name + ".svc");
+            host.Open();
+            return host;
+        }
+    }
+}
