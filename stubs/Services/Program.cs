@@ -14,14 +14,18 @@ namespace Insurer.Analytics.Services
             var schemaManager = new SchemaManagerService();
             schemaManager.RegisterServer(new ServiceReferences.SchemaManagerService.ServerRegistrationDto { Name = ConfigurationManager.AppSettings["AnalysisServer"], Description = "In-memory analysis server" });
             Host<ISchemaManagerService>(schemaManager, baseAddress, "SchemaManagerService");
+            Host<ILoggingService>(new LoggingService(), baseAddress, "LoggingService");
+            Host<IMembershipService>(new MembershipService(), baseAddress, "MembershipService");
+            Host<ISignInService>(new SignInService(ConfigurationManager.AppSettings["SignedInUser"]), baseAddress, "SignInService");
             Console.WriteLine("Services listening at {0}; Ctrl+C stops them.", baseAddress);
             new System.Threading.ManualResetEvent(false).WaitOne();
         }
 
         public static ServiceHost Host<TContract>(object service, Uri baseAddress, string name)
         {
-            var host = new ServiceHost(service, baseAddress);
-            host.AddServiceEndpoint(typeof(TContract), new BasicHttpBinding { MaxReceivedMessageSize = int.MaxValue }, name + ".svc");
+            // One base address for each host: hosts that share one clash over its listener prefix.
+            var host = new ServiceHost(service, new Uri(baseAddress, name + ".svc"));
+            host.AddServiceEndpoint(typeof(TContract), new BasicHttpBinding { MaxReceivedMessageSize = int.MaxValue }, string.Empty);
             host.Open();
             return host;
         }
