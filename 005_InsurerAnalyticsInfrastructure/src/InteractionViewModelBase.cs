@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq.Expressions;
-using Microsoft.Practices.ServiceLocation;
 using Microsoft.Practices.Prism;
 using Microsoft.Practices.Prism.ViewModel;
 using Insurer.Analytics.Infrastructure.Logging;

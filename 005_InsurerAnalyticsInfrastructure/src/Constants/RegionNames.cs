@@ -8,7 +8,7 @@ namespace Insurer.Analytics.Infrastructure.Constants
         public const string NavigationRegion = "NavigationRegion";
         public const string LeftRegion = "LeftRegion";
         public const string MainRegion = "MainRegion";
-        public const string RightRegion = "LeftRegion";
+        public const string RightRegion = "RightRegion";
         public const string BusyRegion = "BusyRegion";
 
     }

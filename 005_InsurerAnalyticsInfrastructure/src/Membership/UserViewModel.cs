@@ -10,7 +10,7 @@ namespace Insurer.Analytics.Infrastructure.Membership
     /// Each Get method shows the busy indicator, and its completion handler hides it whether the
     /// call succeeded or failed.
     /// </summary>
-    public class UserViewModel : ViewModelBase, IUserViewModel
+    public class UserViewModel : InteractionViewModelBase, IUserViewModel
     {
         private readonly IAsyncMembershipService _membershipService;
 
@@ -112,6 +112,20 @@ namespace Insurer.Analytics.Infrastructure.Membership
         }
 
         #endregion
+
+        public UserDto CurrentUser
+        {
+            get
+            {
+                return _user;
+            }
+
+            set
+            {
+                _user = value;
+                RaisePropertyChanged(() => CurrentUser);
+            }
+        }
 
         public ObservableCollection<UserDto> AllUsers
         {
