@@ -174,8 +174,8 @@ namespace Insurer.Analytics.Infrastructure.Prism {
             LoadAssemblyFromStream(stream, part);
           }
           System.Collections.Generic.List<System.Uri> externalParts = GetExternalParts(stream);
+          RecordPartsDownloading(uri, externalParts);
           if (externalParts.Count > 0) {
-            RecordPartsDownloading(uri, externalParts);
             foreach (System.Uri partUri in externalParts) {
               // Packages already queued for another module are not fetched again.
               if (RecordPartToDownload(partUri)) {
