@@ -14,6 +14,31 @@ namespace Insurer.Analytics.Tests
 
         private readonly System.Collections.Generic.List<System.ServiceModel.ServiceHost> _hosts = new System.Collections.Generic.List<System.ServiceModel.ServiceHost>();
 
+        /// <summary>
+        /// Mono finds the contract of a configured endpoint by scanning the types of every loaded
+        /// assembly, which fails on the assemblies built against WPF; its cache of configured
+        /// contracts is given the client's contracts up front instead.
+        /// </summary>
+        static StandInServices()
+        {
+            System.Reflection.Assembly serviceModel = typeof(System.ServiceModel.ServiceHost).Assembly;
+            Type configUtil = serviceModel.GetType("System.ServiceModel.Configuration.ConfigUtil");
+            Type namedConfigType = serviceModel.GetType("System.ServiceModel.Configuration.NamedConfigType");
+            System.Reflection.FieldInfo cacheField = configUtil?.GetField("cached_named_config_types", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+            if (cacheField == null || namedConfigType == null)
+                return;
+            var cache = (System.Collections.IList)cacheField.GetValue(null);
+            foreach (Type contract in new[] { typeof(ServiceReferences.SchemaManagerService.ISchemaManagerService), typeof(ServiceReferences.MembershipService.IMembershipService), typeof(ServiceReferences.DashboardService.IDashboardService),
+                                              typeof(Infrastructure.WcfLoggingService.ILoggingService), typeof(IdentityModel.Services.ISignInService) })
+            {
+                object named = Activator.CreateInstance(namedConfigType, true);
+                namedConfigType.GetProperty("Category").SetValue(named, Enum.ToObject(namedConfigType.GetProperty("Category").PropertyType, 1));
+                namedConfigType.GetProperty("Name").SetValue(named, ((System.ServiceModel.ServiceContractAttribute)Attribute.GetCustomAttribute(contract, typeof(System.ServiceModel.ServiceContractAttribute))).ConfigurationName);
+                namedConfigType.GetProperty("Type").SetValue(named, contract);
+                cache.Add(named);
+            }
+        }
+
         public StandInServices()
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);
@@ -22,11 +47,26 @@ namespace Insurer.Analytics.Tests
             listener.Stop();
             SchemaManager.RegisterServer(Server);
             _hosts.Add(Program.Host<Services.ISchemaManagerService>(SchemaManager, new Uri(BaseAddress), "SchemaManagerService"));
+            _hosts.Add(Program.Host<Services.ILoggingService>(Logging, new Uri(BaseAddress), "LoggingService"));
+            _hosts.Add(Program.Host<Services.IMembershipService>(Membership, new Uri(BaseAddress), "MembershipService"));
+            _hosts.Add(Program.Host<Services.ISignInService>(SignIn, new Uri(BaseAddress), "SignInService"));
         }
 
         public string BaseAddress { get; private set; }
 
         public SchemaManagerService SchemaManager { get; } = new SchemaManagerService();
+
+        public LoggingService Logging { get; } = new LoggingService();
+
+        public MembershipService Membership { get; } = new MembershipService();
+
+        public SignInService SignIn { get; } = new SignInService("jsmith");
+
+        /// <summary>The host page's init params, pointing the client at these services.</summary>
+        public System.Collections.Generic.Dictionary<string, string> InitParams
+        {
+            get { return new System.Collections.Generic.Dictionary<string, string> { { "DefaultCulture", "en-GB" }, { "RootServiceUrl", BaseAddress } }; }
+        }
 
         public string Address(string service)
         {
@@ -42,6 +82,14 @@ namespace Insurer.Analytics.Tests
             if (!completion.Task.Wait(TimeSpan.FromSeconds(30)))
                 throw new TimeoutException();
             return completion.Task.Result;
+        }
+
+        /// <summary>Waits for a condition that another thread makes true.</summary>
+        public static void WaitFor(Func<bool> condition)
+        {
+            for (DateTime end = DateTime.Now.AddSeconds(30); !condition(); System.Threading.Thread.Sleep(20))
+                if (DateTime.Now > end)
+                    throw new TimeoutException();
         }
 
         public void Dispose()
