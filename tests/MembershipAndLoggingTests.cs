@@ -15,31 +15,31 @@ using static Insurer.Analytics.Tests.StandInServices;
 
 namespace Insurer.Analytics.Tests
 {
+    /// <summary>
+    /// The busy service of the shell places a control in a region, which needs a visual host;
+    /// this one records the calls.
+    /// </summary>
+    internal class RecordingBusyService : IBusyService
+    {
+        public readonly List<string> Calls = new List<string>();
+
+        public event EventHandler<EventArgs> Hidden;
+
+        public bool IsBusy { get; set; }
+
+        public void ShowBusy() { Calls.Add("Show"); }
+
+        public void ShowBusy(string caption) { Calls.Add("Show " + caption); }
+
+        public void HideBusy()
+        {
+            Calls.Add("Hide");
+            Hidden?.Invoke(this, EventArgs.Empty);
+        }
+    }
+
     public class MembershipAndLoggingTests : IClassFixture<StandInServices>, IDisposable
     {
-        /// <summary>
-        /// The busy service of the shell places a control in a region, which needs a visual host;
-        /// this one records the calls.
-        /// </summary>
-        private class RecordingBusyService : IBusyService
-        {
-            public readonly List<string> Calls = new List<string>();
-
-            public event EventHandler<EventArgs> Hidden;
-
-            public bool IsBusy { get; set; }
-
-            public void ShowBusy() { Calls.Add("Show"); }
-
-            public void ShowBusy(string caption) { Calls.Add("Show " + caption); }
-
-            public void HideBusy()
-            {
-                Calls.Add("Hide");
-                Hidden?.Invoke(this, EventArgs.Empty);
-            }
-        }
-
         private readonly StandInServices _services;
         private readonly RecordingBusyService _busy = new RecordingBusyService();
         private readonly LoggingService _logging;

@@ -1,4 +1,5 @@
 using System.Windows;
+using Insurer.Analytics.IdentityModel.Services;
 using Insurer.Analytics.Infrastructure;
 using Insurer.Analytics.Infrastructure.Events;
 using Insurer.Analytics.Infrastructure.Logging;
@@ -64,6 +65,9 @@ namespace Insurer.Analytics.Module.Shell
             // shell's DataContext.
             IShellViewModel shellViewModel = Container.TryResolve<IShellViewModel>();
             ShellView.DataContext = shellViewModel;
+
+            // The user view models wait for the signed-in identity, which is loaded from here on.
+            ClaimsIdentitySessionManager.Current.GetClaimsIdentityAsync(ServiceHelper.GetBasicHttpBinding("SignInService"), ServiceHelper.GetEndPointAddress("SignInService"));
         }
 
         private void RegisterEventAggregator()
