@@ -78,7 +78,7 @@ namespace Infragistics.Controls.Lists.Primitives
 			// by a TilePaneCommandSource.
 			TileStateCommandMode mode = (this.CommandSource as TilePaneCommandSource).ToggleStateModeParameter;
 
-			if (mode == TileStateCommandMode.Maximize)
+			if (mode == TileStateCommandMode.OneWay)
 				state = TileState.Maximized;
 			else
 				state = tilePane.TileState == TileState.Maximized ? TileState.Normal : TileState.Maximized;
@@ -97,7 +97,7 @@ namespace Infragistics.Controls.Lists.Primitives
 			{
 				TileStateCommandMode mode = (this.CommandSource as TilePaneCommandSource).ToggleStateModeParameter;
 				
-				// In Maximize mode an already maximized tile cannot run the command; Toggle mode
+				// In OneWay mode an already maximized tile cannot run the command; Toggle mode
 				// can always run it.
 				return TilePanel.GetTileState(tilePane) != TileState.Maximized || mode == TileStateCommandMode.Toggle;
 			}

@@ -1215,7 +1215,7 @@ namespace Infragistics.Controls.Lists.Primitives
 			if (tilePane == _dropTarget)
 			{
 				// simple swap without transition
-				if (TilePaneTransition == TilePaneTransition.None)
+				if (TilePaneTransition == TilePaneTransition.Swap)
 					return DropIndicatorPosition.SwapCenter;
 
 				// TilePanes must be placed in consecuting rows as they occupy in row-based mode
@@ -1507,7 +1507,7 @@ namespace Infragistics.Controls.Lists.Primitives
 
 			// With a transition, tiles are placed in the order of the state lists. Without one
 			// they follow the display order of _children.
-			if (TilePaneTransition != TilePaneTransition.None)
+			if (TilePaneTransition != TilePaneTransition.Swap)
 			{
 				foreach (UIElement maximizedTile in _maximizedTiles)
 				{
@@ -2063,7 +2063,7 @@ namespace Infragistics.Controls.Lists.Primitives
 			if (_dragIndex < 0)
 				return -1;
 
-			IEnumerable<UIElement> children = Children;
+			IEnumerable<UIElement> children = System.Linq.Enumerable.Cast<UIElement>(Children);
 			UIElement dragElement = GetChild(_dragIndex);
 
 			if (children != null)
@@ -2124,7 +2124,7 @@ namespace Infragistics.Controls.Lists.Primitives
 			if (firstIndex == secondIndex || firstIndex < 0 || secondIndex < 0 || firstIndex > _children.Count || secondIndex > _children.Count)
 				return false;
 
-			if (TilePaneTransition == TilePaneTransition.None)
+			if (TilePaneTransition == TilePaneTransition.Swap)
 			{
 				SwapChildren(firstIndex, secondIndex);
 			}
