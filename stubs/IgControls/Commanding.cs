@@ -135,12 +135,14 @@ namespace Infragistics
 		{
 			this._button = button;
 			button.Click += this.Button_Click;
+			button.Loaded += this.Button_Loaded;
 			this.UpdateEnabled();
 		}
 
 		internal void Detach()
 		{
 			this._button.Click -= this.Button_Click;
+			this._button.Loaded -= this.Button_Loaded;
 			this._button = null;
 		}
 
@@ -167,6 +169,14 @@ namespace Infragistics
 				}
 			}
 			this._button.IsEnabled = canExecute;
+		}
+
+		/// <summary>
+		/// A button in a template finds its target among its ancestors only once it is in the tree.
+		/// </summary>
+		private void Button_Loaded(object sender, RoutedEventArgs e)
+		{
+			this.UpdateEnabled();
 		}
 
 		private void Button_Click(object sender, RoutedEventArgs e)
