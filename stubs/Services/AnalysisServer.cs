@@ -1,7 +1,8 @@
 // Stand-in for the OLAP analysis server that sits behind the schema manager service: one small
 // in-memory cube of insurance policies and claims, with fact rows. Statements are not run by an
 // MDX engine: each axis holds the members the statement names on it (less those it names in an
-// Except), and each cell sums the facts of its row, column and slicer members.
+// Except, and with the children of those a DrilldownMember drills), and each cell sums the facts
+// of its row, column and slicer members.
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Globalization;
@@ -102,35 +103,62 @@ namespace Insurer.Analytics.Services
         }
 
         // Every member the text names, in order, once each; an Except(set, {members}) drops the
-        // members of its second part. Calculated members stand for the members they aggregate.
+        // members of its second part, and a DrilldownMember(set, {members}, ...) follows each
+        // member of its second part by its children. Calculated members stand for the members
+        // they aggregate.
         private List<Node> Named(string text, Dictionary<string, List<Node>> calculated)
         {
-            var excluded = new List<string>();
-            for (int start = text.IndexOf("Except("); start >= 0; start = text.IndexOf("Except(", start + 1))
+            List<string> excluded = Arguments(text, "Except").SelectMany(UniqueNames).ToList();
+            List<string> drilled = Arguments(text, "DrilldownMember").SelectMany(UniqueNames).ToList();
+            var named = new List<Node>();
+            foreach (string name in UniqueNames(text))
             {
-                int depth = 1, comma = -1, i = start + 7;
+                Node node;
+                List<Node> aggregated;
+                if (_members.TryGetValue(name, out node))
+                    aggregated = new List<Node> { node };
+                else if (calculated == null || !calculated.TryGetValue(name, out aggregated))
+                    continue;
+                aggregated.ForEach(m => Add(named, m, excluded, drilled));
+            }
+            return named;
+        }
+
+        private void Add(List<Node> named, Node node, List<string> excluded, List<string> drilled)
+        {
+            if (named.Contains(node) || excluded.Contains(node.UniqueName))
+                return;
+            named.Add(node);
+            if (drilled.Contains(node.UniqueName))
+                foreach (Node child in _members.Values.Where(m => m.Parent == node).ToList())
+                    Add(named, child, excluded, drilled);
+        }
+
+        private static IEnumerable<string> UniqueNames(string text)
+        {
+            return UniqueNamePattern.Matches(text).Cast<Match>().Select(m => m.Value);
+        }
+
+        // The second argument of each call of the function in the text.
+        private static IEnumerable<string> Arguments(string text, string function)
+        {
+            for (int start = text.IndexOf(function + "("); start >= 0; start = text.IndexOf(function + "(", start + 1))
+            {
+                int depth = 1, comma = -1, i = start + function.Length + 1;
                 for (; i < text.Length && depth > 0; i++)
                 {
                     if (text[i] == '(' || text[i] == '{') depth++;
                     else if (text[i] == ')' || text[i] == '}') depth--;
-                    else if (text[i] == ',' && depth == 1 && comma < 0) comma = i;
+                    else if (text[i] == ',' && depth == 1)
+                    {
+                        if (comma > 0)
+                            break;
+                        comma = i;
+                    }
                 }
                 if (comma > 0)
-                    excluded.AddRange(UniqueNamePattern.Matches(text.Substring(comma, i - comma)).Cast<Match>().Select(m => m.Value));
+                    yield return text.Substring(comma, i - comma);
             }
-
-            var named = new List<Node>();
-            foreach (Match match in UniqueNamePattern.Matches(text))
-            {
-                Node node;
-                List<Node> aggregated;
-                if (_members.TryGetValue(match.Value, out node))
-                    aggregated = new List<Node> { node };
-                else if (calculated == null || !calculated.TryGetValue(match.Value, out aggregated))
-                    continue;
-                named.AddRange(aggregated.Where(m => !named.Contains(m) && !excluded.Contains(m.UniqueName)));
-            }
-            return named;
         }
 
         // One position for each combination of the named members, one member per hierarchy.

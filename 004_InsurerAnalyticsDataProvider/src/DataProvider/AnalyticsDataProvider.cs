@@ -193,7 +193,7 @@ namespace Insurer.Analytics.DataProvider.DataProvider
             CubeDto selectedCubeDto = _currentCubeDtos.Where(dto => dto.Name == cube.Name).FirstOrDefault();
             if (selectedCubeDto != null)
             {
-                System.EventHandler<Insurer.Analytics.ServiceReferences.SchemaManagerService.LoadLevelMembersCompletedEventArgs> handler = null;
+                System.EventHandler<Insurer.Analytics.ServiceReferences.SchemaManagerService.LoadFilterMemberMembersCompletedEventArgs> handler = null;
                 handler = (s, args) =>
                 {
                     // Every pending request shares one service event, so each handler also sees
@@ -221,10 +221,10 @@ namespace Insurer.Analytics.DataProvider.DataProvider
                     // The handler detaches itself before completion is raised. A failed or
                     // cancelled reply also detaches it and reports the error, with the requested
                     // object as state.
-                    SchemaManagerService.LoadLevelMembersCompleted -= handler;
+                    SchemaManagerService.LoadFilterMemberMembersCompleted -= handler;
                     OnLoadMembersCompleted(new System.ComponentModel.AsyncCompletedEventArgs(args.Error, args.Cancelled, parentMember));
                 };
-                SchemaManagerService.LoadLevelMembersCompleted += handler;
+                SchemaManagerService.LoadFilterMemberMembersCompleted += handler;
                 // Asks for the members one level below the parent. For example, a parent at depth
                 // 1 gets members at depth 2. The parent member is passed as user state so the
                 // handler can recognise the reply.

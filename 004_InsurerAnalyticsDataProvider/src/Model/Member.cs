@@ -1,4 +1,3 @@
-using Insurer.Analytics.ServiceReferences.LevelService;
 using Infragistics.Olap.Data;
 using Insurer.Analytics.ServiceReferences.SchemaManagerService;
 using System.Text;
