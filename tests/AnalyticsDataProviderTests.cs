@@ -177,7 +177,8 @@ namespace Insurer.Analytics.Tests
             Expand(product.FilterMembers[0]);
             IQuery newer = AnalyticsDataProvider.CreateQuery(Items(), Items(product), Items(), Items(Measure(cube, "Premium")), cube);
 
-            new AnalyticsCommand((Database)_schema.Databases[0], _settings).ExecuteCommandAsync(older);
+            var olderCommand = new AnalyticsCommand((Database)_schema.Databases[0], _settings) { ExecuteCommandCompleted = (s, e) => { } };
+            olderCommand.ExecuteCommandAsync(older);
             IResult result = Execute(newer);
 
             Assert.Equal(new[] { "All", "Motor", "Home" }, Names(result.RowAxis));

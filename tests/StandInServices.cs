@@ -5,6 +5,10 @@ using System.Threading.Tasks;
 using Insurer.Analytics.Services;
 using Insurer.Analytics.ServiceReferences.SchemaManagerService;
 
+// Mono's WCF reads the client configuration unsafely when clients are made on several threads at
+// once, so the test classes run one after another.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Insurer.Analytics.Tests
 {
     /// <summary>The stand-in services, hosted in-process on a free port of 127.0.0.1.</summary>

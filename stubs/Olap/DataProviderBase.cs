@@ -1,8 +1,10 @@
 // Stand-in for the OLAP model library's data provider base: the operations a data provider
 // implements, the completion events it raises through the On...Completed methods, and the
-// helpers that fill the model with what it loads.
+// helpers that fill the model with what it loads; the member chains a pivot data source restores.
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
+using System.Linq;
 using Infragistics.Olap.Data;
 using Infragistics.Olap.Data.Base;
 
@@ -26,8 +28,17 @@ namespace Infragistics.Olap
 	public interface IDataProvider
 	{
 		IConnectionSettings ConnectionSettings { get; }
+		void LoadSchemaAsync();
+		void LoadCubesAsync(string catalogName);
+		void LoadDimensionsAsync(ICube cube);
+		void LoadMeasuresAsync(ICube cube);
 		void LoadMembersAsync(ICube cube, ILevel level);
 		void LoadMembersAsync(ICube cube, IFilterMember filterMember);
+		void LoadMembers(ICube cube, IFilterViewModel filterViewModel, string uniqueName, MemberTreeOperation operation, Action<IFilterViewModel, PrefilteredMemberInfo> membersChainResolved);
+		event EventHandler<LoadSchemaCompletedEventArgs> LoadSchemaCompleted;
+		event EventHandler<LoadCubesCompletedEventArgs> LoadCubesCompleted;
+		event EventHandler<AsyncCompletedEventArgs> LoadDimensionsCompleted;
+		event EventHandler<AsyncCompletedEventArgs> LoadMeasuresCompleted;
 		/// <summary>
 		/// Raised when a LoadMembersAsync completes; its user state is the level, member or filter
 		/// member whose members were loaded.
@@ -63,6 +74,38 @@ namespace Infragistics.Olap
 		public abstract void LoadMembersAsync(ICube cube, ILevel level);
 		public abstract void LoadMembersAsync(ICube cube, IMember parentMember);
 		public abstract void LoadMembersAsync(ICube cube, IFilterMember filterMember);
+
+		/// <summary>
+		/// Finds the member with the given unique name in the filter view model's hierarchy and
+		/// gives the chain of its ancestors from the top level down to it: every link unselected
+		/// but the member itself. The levels below the top are loaded for it; a name that is not
+		/// found gives no chain.
+		/// </summary>
+		public void LoadMembers(ICube cube, IFilterViewModel filterViewModel, string uniqueName, MemberTreeOperation operation, Action<IFilterViewModel, PrefilteredMemberInfo> membersChainResolved)
+		{
+			List<ILevel> pending = filterViewModel.Hierarchy.Levels.Skip(1).ToList();
+			EventHandler<AsyncCompletedEventArgs> handler = null;
+			handler = (sender, e) =>
+			{
+				lock (pending)
+					if (!pending.Remove(e.UserState as ILevel) || pending.Count > 0)
+						return;
+				LoadMembersCompleted -= handler;
+
+				var parents = filterViewModel.Hierarchy.Levels.Skip(1).SelectMany(l => l.Members).ToDictionary(m => m.UniqueName, m => m.ParentUniqueName);
+				foreach (string top in parents.Values.Where(p => p != null && !parents.ContainsKey(p)).Distinct().ToList())
+					parents[top] = null;
+				if (!parents.ContainsKey(uniqueName))
+					return;
+				PrefilteredMemberInfo link = null;
+				for (string name = uniqueName; name != null; name = parents[name])
+					link = new PrefilteredMemberInfo(name, link == null, link);
+				membersChainResolved(filterViewModel, link);
+			};
+			LoadMembersCompleted += handler;
+			foreach (ILevel level in pending.ToList())
+				LoadMembersAsync(cube, level);
+		}
 
 		#endregion Operations
 
@@ -148,6 +191,37 @@ namespace Infragistics.Olap
 		}
 
 		#endregion Model helpers
+	}
+
+	/// <summary>
+	/// What a member chain stands for in <see cref="IDataProvider.LoadMembers"/>.
+	/// </summary>
+	public enum MemberTreeOperation
+	{
+		/// <summary>
+		/// The member is selected with all its children.
+		/// </summary>
+		Children
+	}
+
+	/// <summary>
+	/// A link of a chain of members from a top-level member down to a member to select.
+	/// </summary>
+	public class PrefilteredMemberInfo
+	{
+		public PrefilteredMemberInfo(string uniqueName, bool isSelected, PrefilteredMemberInfo child)
+		{
+			UniqueName = uniqueName;
+			IsSelected = isSelected;
+			Child = child;
+			if (child != null)
+				child.Parent = this;
+		}
+
+		public string UniqueName { get; private set; }
+		public bool IsSelected { get; private set; }
+		public PrefilteredMemberInfo Child { get; private set; }
+		public PrefilteredMemberInfo Parent { get; private set; }
 	}
 
 	public class LoadSchemaCompletedEventArgs : AsyncCompletedEventArgs

@@ -298,12 +298,16 @@ namespace Insurer.Analytics.DataProvider.DataProvider
 
                     result = GenerateResult(columnAxis, rowAxis, args.Result.Cells);
 
-                    // The handler detaches itself only once a current, successful reply is
-                    // handled, so replies with errors, cancelled replies and outdated replies
-                    // leave it attached.
+                    // The handler detaches itself once its own reply is handled, so outdated
+                    // replies leave it attached.
                     _analyticsService.ExecuteCommandCompleted -= handler;
 
                     ExecuteCommandCompleted(this, new Infragistics.Olap.ExecuteCommandCompletedEventArgs(result, null, false, null));
+                }
+                else if (args.UserState as string == commandText)
+                {
+                    _analyticsService.ExecuteCommandCompleted -= handler;
+                    ExecuteCommandCompleted(this, new Infragistics.Olap.ExecuteCommandCompletedEventArgs(null, args.Error, args.Cancelled, null));
                 }
             };
 
