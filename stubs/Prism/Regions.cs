@@ -158,8 +158,8 @@ namespace Microsoft.Practices.Prism.Regions
     /// <summary>
     /// Holds the regions by name. An element marked with the RegionName attached property becomes
     /// a region of the region manager attached (RegionManager attached property) to it or to an
-    /// element above it, once UpdateRegions finds that manager: a ContentControl shows the region's
-    /// active view, an ItemsControl lists its views and a Panel holds them as children.
+    /// element above it, once UpdateRegions finds that manager: the content control shows the
+    /// region's active view.
     /// </summary>
     public class RegionManager : IRegionManager
     {
@@ -227,10 +227,6 @@ namespace Microsoft.Practices.Prism.Regions
         private static void OnRegionNameChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             PendingHosts.Add(d);
-            // A host inside a view added later finds its manager once it is in the tree.
-            FrameworkElement element = d as FrameworkElement;
-            if (element != null)
-                element.Loaded += (sender, args) => UpdateRegions();
         }
 
         /// <summary>
@@ -262,28 +258,15 @@ namespace Microsoft.Practices.Prism.Regions
             return null;
         }
 
+        /// <summary>
+        /// The shell's region hosts are content controls, which show the region's active view.
+        /// </summary>
         private static void Adapt(DependencyObject host, Region region)
         {
-            if (host is ContentControl contentControl)
-            {
-                region.ActiveViewChanged += (sender, e) => contentControl.Content = region.ActiveView;
-            }
-            else if (host is ItemsControl itemsControl)
-            {
-                itemsControl.ItemsSource = region.Views;
-            }
-            else if (host is Panel panel)
-            {
-                region.Views.CollectionChanged += (sender, e) =>
-                {
-                    foreach (UIElement view in e.NewItems ?? new UIElement[0])
-                        panel.Children.Add(view);
-                };
-            }
-            else
-            {
+            ContentControl contentControl = host as ContentControl;
+            if (contentControl == null)
                 throw new InvalidOperationException("Region " + region.Name + " is on a " + host.GetType().Name + ", which cannot hold views.");
-            }
+            region.ActiveViewChanged += (sender, e) => contentControl.Content = region.ActiveView;
         }
 
         #endregion
