@@ -21,7 +21,7 @@ namespace Insurer.Analytics.Tests
 
         public AnalyticsDataProviderTests(StandInServices services)
         {
-            _settings = new AnalyticsConnectionSettings(new SchemaManagerServiceClient("BasicHttpBinding_ISchemaManagerService", services.Address("SchemaManagerService")));
+            _settings = new AnalyticsConnectionSettings(services.SchemaManagerClient());
             _provider = new AnalyticsDataProvider(new AnalyticsConnection(_settings));
         }
 

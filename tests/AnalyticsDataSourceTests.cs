@@ -20,7 +20,7 @@ namespace Insurer.Analytics.Tests
 
         public AnalyticsDataSourceTests(StandInServices services)
         {
-            var settings = new AnalyticsConnectionSettings(new SchemaManagerServiceClient("BasicHttpBinding_ISchemaManagerService", services.Address("SchemaManagerService")));
+            var settings = new AnalyticsConnectionSettings(services.SchemaManagerClient());
             _provider = new AnalyticsDataProvider(new AnalyticsConnection(settings));
             _dataSource = new AnalyticsDataSource(_provider);
         }

@@ -73,6 +73,7 @@ namespace Insurer.Analytics.Tests
             CommonEvents.SendEvent<UserLoadedEvent, UserDto>(user);
             CommonEvents.UnSubscribe<UserLoadedEvent, UserDto>(subscriber);
             CommonEvents.SendEvent<UserLoadedEvent, UserDto>(user);
+            StandInServices.WaitFor(() => received.Count > 0); // delivered through the subscriber's synchronization context
 
             Assert.Equal(new[] { user }, received);
         }

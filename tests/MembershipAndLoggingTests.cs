@@ -78,6 +78,7 @@ namespace Insurer.Analytics.Tests
             try { throw new InvalidOperationException("broken"); } catch (Exception e) { error = e; }
 
             logging.Info("started");
+            WaitFor(() => _services.Logging.Entries.Any(e => e.Message == "started"));
             logging.Warn("slow");
             logging.Error("failed", error);
             WaitFor(() => _services.Logging.Entries.Count(e => e.Message == "started" || e.Message == "slow" || e.Message == "failed") == 3);

@@ -21,6 +21,8 @@ namespace Insurer.Analytics.Tests
         /// </summary>
         static StandInServices()
         {
+            // Mono's WCF client holds a pool thread for each call in flight and needs another to finish it.
+            System.Threading.ThreadPool.SetMinThreads(32, 32);
             System.Reflection.Assembly serviceModel = typeof(System.ServiceModel.ServiceHost).Assembly;
             Type configUtil = serviceModel.GetType("System.ServiceModel.Configuration.ConfigUtil");
             Type namedConfigType = serviceModel.GetType("System.ServiceModel.Configuration.NamedConfigType");
@@ -71,6 +73,14 @@ namespace Insurer.Analytics.Tests
         public string Address(string service)
         {
             return BaseAddress + service + ".svc";
+        }
+
+        /// <summary>A schema manager client whose calls may be made at once (see <see cref="FormatterLock"/>).</summary>
+        public SchemaManagerServiceClient SchemaManagerClient()
+        {
+            var client = new SchemaManagerServiceClient("BasicHttpBinding_ISchemaManagerService", Address("SchemaManagerService"));
+            FormatterLock.Apply(client.Endpoint);
+            return client;
         }
 
         /// <summary>Starts a call and waits for the completion event that <paramref name="listen"/> subscribes to.</summary>

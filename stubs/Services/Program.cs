@@ -25,7 +25,7 @@ namespace Insurer.Analytics.Services
         {
             // One base address for each host: hosts that share one clash over its listener prefix.
             var host = new ServiceHost(service, new Uri(baseAddress, name + ".svc"));
-            host.AddServiceEndpoint(typeof(TContract), new BasicHttpBinding { MaxReceivedMessageSize = int.MaxValue }, string.Empty);
+            FormatterLock.Apply(host.AddServiceEndpoint(typeof(TContract), new BasicHttpBinding { MaxReceivedMessageSize = int.MaxValue }, string.Empty));
             host.Open();
             return host;
         }
