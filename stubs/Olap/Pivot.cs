@@ -1,6 +1,5 @@
 // Stand-in for the OLAP model library's pieces the pivot controls share: the view-model and
-// string-setting interfaces, and the licence check (every control counts as unlicensed here).
-using System.ComponentModel;
+// string-setting interfaces, and the licence check (every control is marked as a trial here).
 
 namespace Infragistics.Olap
 {
@@ -24,16 +23,17 @@ namespace Infragistics.Olap
 	}
 
 	/// <summary>
-	/// The licence check of the controls. No control is licensed here, so the check never passes.
+	/// The licence check of the controls. No licence is ever found, so every control is a trial.
 	/// </summary>
 	public static class TrialHelper
 	{
 		/// <summary>
-		/// Checks the licence of the control; as no control is licensed, it always throws.
+		/// Marks the control as an unlicensed trial with a watermark as its background.
 		/// </summary>
-		public static void SetWatermark(object control)
+		public static void SetWatermark(System.Windows.Controls.Control control)
 		{
-			throw new LicenseException(control.GetType(), control, "The control " + control.GetType().Name + " is not licensed.");
+			var watermark = new System.Windows.Controls.TextBlock { Text = "Trial version", Opacity = 0.3 };
+			control.Background = new System.Windows.Media.VisualBrush(watermark) { Stretch = System.Windows.Media.Stretch.None };
 		}
 	}
 }
