@@ -12,7 +12,7 @@ namespace Insurer.Analytics.Tests
 
         public SchemaManagerServiceClientTests(StandInServices services)
         {
-            _client = new SchemaManagerServiceClient("BasicHttpBinding_ISchemaManagerService", services.Address("SchemaManagerService"));
+            _client = services.SchemaManagerClient();
         }
 
         private CubeDto Cube()

@@ -75,7 +75,7 @@ namespace Insurer.Analytics.Tests
             return BaseAddress + service + ".svc";
         }
 
-        /// <summary>A schema manager client whose calls may be made at once (see <see cref="FormatterLock"/>).</summary>
+        /// <summary>A schema manager client of these services whose calls may be made at once (see <see cref="FormatterLock"/>).</summary>
         public SchemaManagerServiceClient SchemaManagerClient()
         {
             var client = new SchemaManagerServiceClient("BasicHttpBinding_ISchemaManagerService", Address("SchemaManagerService"));
