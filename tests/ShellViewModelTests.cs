@@ -21,7 +21,8 @@ namespace Insurer.Analytics.Tests
             var viewModel = new ShellViewModel(membership, new RecordingBusyService(), new Insurer.Analytics.Infrastructure.Logging.LoggingService());
 
             foreach (var (page, logout) in new[] { ("http://analytics.example/Insurer/Default.html", "http://analytics.example/Insurer/logout.aspx"),
-                                                   ("https://intranet.example/apps/analytics/index.aspx?tab=2", "https://intranet.example/apps/analytics/logout.aspx") })
+                                                   ("https://intranet.example/apps/analytics/index.aspx?tab=2", "https://intranet.example/apps/analytics/logout.aspx"),
+                                                   ("http://analytics.example/Insurer/Default.html#/reports/claims", "http://analytics.example/Insurer/logout.aspx") })
             {
                 HtmlPage.Document.DocumentUri = new Uri(page);
                 viewModel.LogoutCommand.Execute(null);

@@ -72,9 +72,8 @@ namespace Insurer.Analytics.Module.Shell
 
         private void RegisterEventAggregator()
         {
-            // Registered without a lifetime manager, so each Resolve creates a new aggregator.
-            // Code that wants the shared one must use CommonEvents.EventAggregator.
-            Container.RegisterType<IEventAggregator, EventAggregator>();
+            // A container-wide singleton: every Resolve and CommonEvents.EventAggregator share it.
+            Container.RegisterType<IEventAggregator, EventAggregator>(new ContainerControlledLifetimeManager());
             CommonEvents.EventAggregator = Container.Resolve<IEventAggregator>();
         }
 

@@ -26,7 +26,7 @@ namespace Insurer.Analytics.Module.Shell.ViewModels
         {
             LogoutCommand = new DelegateCommand(() =>
             {
-                String currUri = HtmlPage.Document.DocumentUri.ToString();
+                String currUri = HtmlPage.Document.DocumentUri.GetLeftPart(UriPartial.Path);
                 String baseUri = currUri.Substring(0, currUri.Length - (currUri.Length - currUri.LastIndexOf("/")));
                 String logoutUri = baseUri + "/logout.aspx";
                 // "_self" navigates the current window, unloading the Silverlight application.

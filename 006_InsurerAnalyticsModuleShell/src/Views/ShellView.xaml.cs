@@ -55,11 +55,12 @@ namespace Insurer.Analytics.Module.Shell.Views
                     if (_leftFullyExpanded)
                         _leftLastGridLength = leftColumn.Width;
 
-                    // Both animations start or end at the current width. The collapse then starts
-                    // where the column is, and the next expand returns to it; for example a 250 px
-                    // column animates 250 to 0 and later 0 to 250.
+                    // The collapse starts where the column is, and the next expand returns to the
+                    // width of the last full expand; for example a 250 px column animates 250 to 0
+                    // and later 0 to 250, even when it is collapsed again during an expand.
                     CollapseLeftColumnWidthAnimation.From = leftColumn.ActualWidth;
-                    ExpandLeftColumnWidthAnimation.To = leftColumn.ActualWidth;
+                    if (_leftFullyExpanded)
+                        ExpandLeftColumnWidthAnimation.To = leftColumn.ActualWidth;
 
                     VisualStateManager.GoToState(this, this.LeftStateCollapsed.Name, true);
                     this.leftToggle.Content= ">";
@@ -110,10 +111,11 @@ namespace Insurer.Analytics.Module.Shell.Views
                     if (_rightFullyExpanded)
                         _rightLastGridLength = rightColumn.Width;
 
-                    // Pins both right-hand animations to the current rendered width, so collapse
-                    // and expand are symmetrical.
+                    // Pins the collapse to the current rendered width and the expand to the width
+                    // of the last full expand, so collapse and expand are symmetrical.
                     CollapseRightColumnWidthAnimation.From = rightColumn.ActualWidth;
-                    ExpandRightColumnWidthAnimation.To = rightColumn.ActualWidth;
+                    if (_rightFullyExpanded)
+                        ExpandRightColumnWidthAnimation.To = rightColumn.ActualWidth;
 
                     VisualStateManager.GoToState(this, this.RightStateCollapsed.Name, true);
                     this.rightToggle.Content= "<";
