@@ -11,7 +11,7 @@ namespace Insurer.Analytics.SharedResources.Controls
     public class LocalTextBlock : Control
     {
         public static readonly DependencyProperty TextKeyProperty =
-        DependencyProperty.Register("TextKey", typeof(string), typeof(LocalTextBlock), null);
+        DependencyProperty.Register("TextKey", typeof(string), typeof(LocalTextBlock), new PropertyMetadata(string.Empty));
 
         public string TextKey
         {

@@ -26,7 +26,7 @@ namespace Insurer.Analytics.SharedResources.Converters
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
             // A non-empty parameter takes precedence over the bound value.
-            if(value ==null && parameter ==null)
+            if(value ==null && (parameter ==null || String.IsNullOrEmpty(parameter.ToString())))
                 return null;
             if(parameter !=null && !String.IsNullOrEmpty(parameter.ToString()))
                 return AddTrailingSlash(HostUri) + parameter.ToString();
