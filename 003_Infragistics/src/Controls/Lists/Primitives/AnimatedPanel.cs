@@ -81,8 +81,9 @@ namespace Infragistics.Controls.Lists.Primitives
         private EventHandler<EventArgs> _animationStartedEventHandler;
         private EventHandler<EventArgs> _animationCompletedEventHandler;
         /// <summary>
-        /// Only decremented here; RaiseAnimationStarted raises only while it is zero and
-        /// RaiseAnimationCompleted never lets it go below zero.
+        /// Raised by RaiseAnimationStarted and lowered by RaiseAnimationCompleted, which never lets
+        /// it go below zero; the started event is raised only while it is zero. ResetAnimations
+        /// sets it back to zero, since stopped animations never complete.
         /// </summary>
         private int _animationActiveCount;
 
@@ -299,6 +300,7 @@ namespace Infragistics.Controls.Lists.Primitives
             {
                 this.OnAnimationStarted(args);
             }
+            this._animationActiveCount++;
         }
         #endregion
 
@@ -573,6 +575,7 @@ namespace Infragistics.Controls.Lists.Primitives
                     animation.Reset();
                 }
             }
+            this._animationActiveCount = 0;
         }
 
         /// <summary>

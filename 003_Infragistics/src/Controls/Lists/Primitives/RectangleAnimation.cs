@@ -327,9 +327,8 @@ namespace Infragistics.Controls.Lists.Primitives
             if (from.Equals(to))
                 return false;				// no effective animation
 
-            // The handler is detached in Storyboard_Completed only when the storyboard itself
-            // raises it (sender is not null). Because of this, an animation that ends through
-            // RestartAnimation keeps its earlier subscription.
+            // Storyboard_Completed detaches the handler however the animation ends, so each run
+            // holds one subscription.
             Storyboard.Completed += this.Storyboard_Completed;
 
             _ignoreChanges = false;
@@ -429,9 +428,9 @@ namespace Infragistics.Controls.Lists.Primitives
 
         internal void CompleteAnimation()
         {
-            // This returns while an animation is running, so the completion path runs here only
-            // when nothing is animating.
-            if (this.IsAnimating)
+            // This returns while nothing is animating, so the completion path runs here only
+            // for a running animation.
+            if (!this.IsAnimating)
                 return;
 
             this.Storyboard_Completed(null, null);
@@ -473,10 +472,7 @@ namespace Infragistics.Controls.Lists.Primitives
 
             IsAnimating = false;
 
-            if (sender != null)
-            {
-                Storyboard.Completed -= this.Storyboard_Completed;
-            }
+            Storyboard.Completed -= this.Storyboard_Completed;
 
             // Stopping the storyboard releases its hold on Position, Width and Height, so the
             // local values set through CurrentRect below are the ones that stay.
