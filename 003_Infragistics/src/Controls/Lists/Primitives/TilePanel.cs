@@ -1110,9 +1110,11 @@ namespace Infragistics.Controls.Lists.Primitives
 			}
 
 			// The order map is rebuilt only when the child count, the visible set or the
-			// ChildrenChanged flag differs. Rebuilding drops any order set by Swap or a slide and
-			// resets minimized scrolling.
-			if (totalCount != _allChildrenCount || ChildrenChanged || _children.Count != totalCount || IsChildVisibilityChanged)
+			// ChildrenChanged flag differs, or the map holds more entries than there are children
+			// (ResetChildrenOrder on an emptied panel). Collapsed children have no entry, so a map
+			// shorter than Children is current. Rebuilding drops any order set by Swap or a slide
+			// and resets minimized scrolling.
+			if (totalCount != _allChildrenCount || ChildrenChanged || _children.Count > totalCount || IsChildVisibilityChanged)
 			{
 				_scrollOffset = 0;
 				_allChildrenCount = totalCount;
@@ -1883,12 +1885,12 @@ namespace Infragistics.Controls.Lists.Primitives
 			if (TilePaneOrdering == Orientation.Vertical)
 			{
 				// resolve columns
-				ColumnsResolved = StripSize > 0 ? StripSize : Math.Min(availableColumns, ChildrenCount);
+				ColumnsResolved = StripSize > 0 ? StripSize : Math.Min(Math.Max(availableColumns, 1), ChildrenCount);
 				RowsResolved = (int)Math.Ceiling(ChildrenCount / (double)ColumnsResolved);
 			}
 			else
 			{
-				RowsResolved = StripSize > 0 ? StripSize : Math.Min(availableRows, ChildrenCount);
+				RowsResolved = StripSize > 0 ? StripSize : Math.Min(Math.Max(availableRows, 1), ChildrenCount);
 				ColumnsResolved = (int)Math.Ceiling(ChildrenCount / (double)RowsResolved);
 			}
 
@@ -1928,12 +1930,13 @@ namespace Infragistics.Controls.Lists.Primitives
 		private void ResolveSelection()
 		{
 			// The earliest maximized tiles in the list are demoted. Example: 3 maximized with a
-			// limit of 1 demote the first two.
+			// limit of 1 demote the first two. Each demotion takes the tile out of the list
+			// (OnTileStateChanged), so the first entry is always the next one.
 			int overflow = _maximizedTiles.Count - MaxMaximizedTiles;
 			for (int i = 0; i < overflow; i++)
 			{
 				_ignoreTileStateChange = true;
-				var tile = _maximizedTiles[i];
+				var tile = _maximizedTiles[0];
 				SetTileState(tile, TileState.Minimized);
 				TileStateChangingEventArgs e = new TileStateChangingEventArgs(tile, TileState.Maximized, TileState.Minimized);
 				RaiseMaximizedStateChanging(e);
