@@ -913,6 +913,7 @@ namespace Infragistics.Controls.Lists
                             if (maxScroll > 0)
                             {
                                 this._minimizedTilesScrollBar.Maximum = maxScroll;
+                                this._minimizedTilesScrollBar.Visibility = Visibility.Visible;
                             }
                             else
                             {
@@ -1623,14 +1624,13 @@ namespace Infragistics.Controls.Lists
                 int firstVisible = this.FindFirstVisible(startIndex, this.Items.Count - 1);
                 int firstVisibleBackward = this.FindFirstVisible(startIndex, 0);
 
-                // When nothing is visible both searches return -1, so the later assignment yields
-                // -1 rather than 0; callers then assign that to TileStartIndex.
+                // When nothing is visible both searches return -1, and the start index falls back
+                // to 0.
                 if (firstVisible < 0 && firstVisibleBackward < 0)
                 {
                     startIndex = 0;
                 }
-
-                if (findFirstVisibleBackward)
+                else if (findFirstVisibleBackward)
                 {
                     startIndex = firstVisibleBackward >= 0 ? firstVisibleBackward : firstVisible;
                 }
