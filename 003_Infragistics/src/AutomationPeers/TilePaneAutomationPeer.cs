@@ -161,14 +161,14 @@ namespace Infragistics.AutomationPeers
 
         #region OwningTileView_TileDragCompleted
         /// <summary>
-        /// Raised on every pane's peer for each completed drag, canceled or not; it reports the
-        /// target's old cell changing to the dragged pane's cell as read now.
+        /// Every pane's peer receives each completed drag, canceled or not; only the target's own
+        /// peer reports the target's old cell changing to the dragged pane's cell as read now.
         /// </summary>
         private void OwningTileView_TileDragCompleted(object sender, TileDragCompletedEventArgs e)
         {
             TilePane dragged = e.DragElement as TilePane;
             TilePane target = e.TargetElement as TilePane;
-            if (dragged != null && target != null)
+            if (dragged != null && target != null && target == this.OwningTilePane)
             {
                 // Reuses an existing peer and creates one only when the element has none.
                 TilePaneAutomationPeer draggedPeer = FromElement(dragged) as TilePaneAutomationPeer ??

@@ -46,6 +46,9 @@ namespace Infragistics.Controls.Lists
 			// LayoutUpdated resets the arrange counter that ArrangeOverride uses to detect
 			// repeated arrange passes.
 			this.LayoutUpdated += new EventHandler(TilePane_LayoutUpdated);
+			// Unloaded looks up the parent panel again, so a pane taken out of its panel drops
+			// its handlers on that panel and its tile view.
+			this.Unloaded += new RoutedEventHandler(TilePane_Unloaded);
 		}
 		#endregion Constructor
 
@@ -259,9 +262,8 @@ namespace Infragistics.Controls.Lists
 						dropIndicator.Visibility = Visibility.Visible;
 						dropIndicator.UpdateLayout();
 						VisualStateManager.GoToState(dropIndicator, "Horizontal", true);
-						// The top margin is added here, not the bottom one, so the bottom offset
-						// follows Margin.Top.
-						top = this.ActualHeight + this.Margin.Top - (dropIndicator.ActualHeight / 2);
+						// The indicator is centred on the outer edge of the bottom margin.
+						top = this.ActualHeight + this.Margin.Bottom - (dropIndicator.ActualHeight / 2);
 						break;
 				}
 
@@ -338,6 +340,11 @@ namespace Infragistics.Controls.Lists
 		private void TilePane_Loaded(object sender, RoutedEventArgs e)
 		{
 			this.GoToState(TilePanel.GetTileState(this));
+		}
+
+		private void TilePane_Unloaded(object sender, RoutedEventArgs e)
+		{
+			this.UpdateParentPanel();
 		}
 
 		#endregion Methods

@@ -66,13 +66,12 @@ namespace Infragistics.Controls.Lists
 			this.CheckIsUsingItemsSource();
 			if (index >= 0 && index < Items.Count)
 			{
-				// The key is removed before the base removal, while Items[index] still refers to
-				// the pane being removed.
+				// The key and the PropertyChanged handler are removed before the base removal,
+				// while Items[index] still refers to the pane being removed.
 				this.RemoveKey(Items[index]);
+				Items[index].PropertyChanged -= new PropertyChangedEventHandler(Item_PropertyChanged);
 			}
 
-			// The PropertyChanged handler is not detached here, so a removed pane keeps forwarding
-			// its changes.
 			base.RemoveItem(index);
 		}
 
@@ -83,6 +82,9 @@ namespace Infragistics.Controls.Lists
 		/// <param name="item">The new value for the item at the specified index.</param>
 		protected override void SetItem(int index, TilePane item)
 		{
+			// The ItemsSource check runs before the key swap, so a refused replace changes nothing.
+			this.CheckIsUsingItemsSource();
+
 			// The key of the old item is swapped only for an index already in range; the base call
 			// decides what happens for any other index.
 			if (index >= 0 && index < Items.Count)
@@ -94,9 +96,6 @@ namespace Infragistics.Controls.Lists
 				this.AddKey(item);
 			}
 
-			// The ItemsSource check runs after the key swap here, so a refused replace has already
-			// changed the data map.
-			this.CheckIsUsingItemsSource();
 			item.PropertyChanged += new PropertyChangedEventHandler(Item_PropertyChanged);
 
 			base.SetItem(index, item);
