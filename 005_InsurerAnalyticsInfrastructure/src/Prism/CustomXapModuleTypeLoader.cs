@@ -48,7 +48,7 @@ namespace Insurer.Analytics.Infrastructure.Prism {
 
     /// <summary>
     /// Returns a copy so callers can iterate and raise events outside the lock. Throws
-    /// KeyNotFoundException for an address never recorded.
+    /// KeyNotFoundException for an address not in progress.
     /// </summary>
     private System.Collections.Generic.List<Microsoft.Practices.Prism.Modularity.ModuleInfo> GetDownloadingModules(System.Uri uri) {
       lock (_downloadingModules) {
@@ -166,7 +166,6 @@ namespace Insurer.Analytics.Infrastructure.Prism {
       System.Exception error = e.Error;
       if (error == null) {
         try {
-          RecordDownloadComplete(uri);
           System.IO.Stream stream = e.Result;
           // The same stream is read for every assembly and then for the manifest again, so it must
           // stay open until the finally block.
@@ -193,11 +192,12 @@ namespace Insurer.Analytics.Infrastructure.Prism {
           e.Result.Close();
         }
       }
-      foreach (System.Uri downloadingUri in _downloadingParts.Keys) {
-        if (AllPartsDownloaded(downloadingUri)) {
-          foreach (Microsoft.Practices.Prism.Modularity.ModuleInfo moduleInfo in moduleInfos) {
-            RaiseLoadModuleCompleted(moduleInfo, error);
-          }
+      // Its modules complete here on failure or when no package is left to load; otherwise the
+      // last of its packages to load completes them.
+      if (error != null || AllPartsDownloaded(uri)) {
+        RecordDownloadComplete(uri);
+        foreach (Microsoft.Practices.Prism.Modularity.ModuleInfo moduleInfo in moduleInfos) {
+          RaiseLoadModuleCompleted(moduleInfo, error);
         }
       }
     }
@@ -224,7 +224,7 @@ namespace Insurer.Analytics.Infrastructure.Prism {
       if (error == null) {
         try {
           System.IO.Stream stream = e.Result;
-          LoadAssemblyFromStream(stream, new System.Windows.AssemblyPart { Source = uri.ToString().Replace(".zip", ".dll") });
+          LoadAssemblyFromStream(stream, new System.Windows.AssemblyPart { Source = System.IO.Path.GetFileName(uri.ToString()).Replace(".zip", ".dll") });
           // Marked only after a successful load, so a failed package keeps AllPartsDownloaded
           // false for every XAP that lists it.
           RecordPartDownloaded(uri);
@@ -234,9 +234,12 @@ namespace Insurer.Analytics.Infrastructure.Prism {
           e.Result.Close();
         }
       }
+      // Only XAPs still waiting: on success those whose packages have now all loaded, on failure
+      // those that list this package.
       foreach (System.Uri downloadingUri in _downloadingParts.Keys) {
-        if (AllPartsDownloaded(downloadingUri)) {
+        if (IsDownloading(downloadingUri) && (error == null ? AllPartsDownloaded(downloadingUri) : _downloadingParts[downloadingUri].Contains(uri))) {
           System.Collections.Generic.List<Microsoft.Practices.Prism.Modularity.ModuleInfo> moduleInfos = GetDownloadingModules(downloadingUri);
+          RecordDownloadComplete(downloadingUri);
           foreach (Microsoft.Practices.Prism.Modularity.ModuleInfo moduleInfo in moduleInfos) {
             RaiseLoadModuleCompleted(moduleInfo, error);
           }
@@ -375,7 +378,7 @@ namespace Insurer.Analytics.Infrastructure.Prism {
 
     private void RecordDownloadComplete(System.Uri uri) {
       lock (_downloadingModules) {
-        if (!_downloadingModules.ContainsKey(uri)) {
+        if (_downloadingModules.ContainsKey(uri)) {
           _downloadingModules.Remove(uri);
         }
       }
