@@ -53,10 +53,7 @@ namespace Insurer.Analytics.Infrastructure.Navigation {
         RaisePropertyChanged(() => NavigationItemSelected);
         // CanNavigateTo derives from selection, so its change is announced too.
         RaisePropertyChanged(() => CanNavigateTo);
-        Microsoft.Practices.Prism.Commands.DelegateCommand<string> command = DoNavigationCommand as Microsoft.Practices.Prism.Commands.DelegateCommand<string>;
-        if (command != null) {
-          command.RaiseCanExecuteChanged();
-        }
+        (DoNavigationCommand as Microsoft.Practices.Prism.Commands.DelegateCommand<string>)?.RaiseCanExecuteChanged();
       }
     }
 
