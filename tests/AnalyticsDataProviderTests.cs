@@ -1,7 +1,10 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Linq;
+using System.Threading;
 using Infragistics.Olap;
 using Infragistics.Olap.Data;
 using Insurer.Analytics.DataProvider.DataProvider;
@@ -64,15 +67,36 @@ namespace Insurer.Analytics.Tests
             return items.ToList();
         }
 
-        private IResult Execute(IQuery query)
+        private IResult Execute(IQuery query, AnalyticsCommand command = null)
         {
-            var command = new AnalyticsCommand((Database)_schema.Databases[0], _settings);
+            command = command ?? new AnalyticsCommand((Database)_schema.Databases[0], _settings);
             return Completed<ExecuteCommandCompletedEventArgs>(h => command.ExecuteCommandCompleted += h, () => command.ExecuteCommandAsync(query)).Result;
         }
 
         private static IEnumerable<string> Names(IResultAxis axis)
         {
             return axis.Tuples.Select(t => string.Join("*", t.Members.Select(m => m.Name)));
+        }
+
+        /// <summary>An axis of one member set that holds the given tuples.</summary>
+        private static IQueryAxis Axis(params IMember[][] tuples)
+        {
+            var set = new DataProvider.Model.QueryMemberSet(new ReadOnlyCollection<ITuple>(tuples.Select(t => (ITuple)new DataProvider.Model.Tuple(new OlapElementCollection<IMember>(t))).ToList()),
+                                                            new OlapElementCollection<IMember>(new List<IMember>()), true);
+            return new DataProvider.Model.QueryAxis(new ReadOnlyCollection<IQuerySet>(new List<IQuerySet> { set }), null);
+        }
+
+        private static T Take<T>(BlockingCollection<T> items)
+        {
+            T item;
+            if (!items.TryTake(out item, TimeSpan.FromSeconds(30)))
+                throw new TimeoutException();
+            return item;
+        }
+
+        private static AnalyticsDataProvider Provider(SchemaManagerServiceClient client)
+        {
+            return new AnalyticsDataProvider(new AnalyticsConnection(new AnalyticsConnectionSettings(client)));
         }
 
         private class Statement : AnalyticsCommand
@@ -182,6 +206,111 @@ namespace Insurer.Analytics.Tests
             IResult result = Execute(newer);
 
             Assert.Equal(new[] { "All", "Motor", "Home" }, Names(result.RowAxis));
+        }
+
+        [Fact]
+        public void ADimensionKeepsItsType()
+        {
+            Assert.Equal(DimensionType.Time, LoadCube().Dimensions["[Date]"].DimensionType);
+        }
+
+        [Fact]
+        public void CubesLoadedAgainAreNotAddedTwice()
+        {
+            LoadCube();
+
+            ISchema schema = Completed<LoadCubesCompletedEventArgs>(h => _provider.LoadCubesCompleted += h, () => _provider.LoadCubesAsync(_schema.Databases[0].Name)).Result;
+            Assert.Equal(new[] { "Insurance" }, schema.Cubes.Select(c => c.Name));
+        }
+
+        [Fact]
+        public void AFailedServerListIsTheSchemaLoadsError()
+        {
+            var services = new StandInServices();
+            services.Dispose();
+            AnalyticsDataProvider provider = Provider(services.SchemaManagerClient());
+
+            Assert.NotNull(Completed<LoadSchemaCompletedEventArgs>(h => provider.LoadSchemaCompleted += h, provider.LoadSchemaAsync).Error);
+        }
+
+        [Fact]
+        public void AFailedCubeLoadIsTheCubeLoadsError()
+        {
+            var services = new StandInServices();
+            AnalyticsDataProvider provider = Provider(services.SchemaManagerClient());
+            ISchema schema = Completed<LoadSchemaCompletedEventArgs>(h => provider.LoadSchemaCompleted += h, provider.LoadSchemaAsync).Result;
+            services.Dispose();
+
+            Assert.NotNull(Completed<LoadCubesCompletedEventArgs>(h => provider.LoadCubesCompleted += h, () => provider.LoadCubesAsync(schema.Databases[0].Name)).Error);
+        }
+
+        [Fact]
+        public void ACommandRunsAgainAfterACancel()
+        {
+            ICube cube = LoadCube();
+            IQuery query = AnalyticsDataProvider.CreateQuery(Items(), Items(Filter(cube, "[Product]")), Items(), Items(Measure(cube, "Premium")), cube);
+            var command = new AnalyticsCommand((Database)_schema.Databases[0], _settings);
+            command.ExecuteCommandCancelAsync();
+
+            Assert.Equal(new[] { "All" }, Names(Execute(query, command).RowAxis));
+        }
+
+        [Fact]
+        public void TheSameStatementRunTwiceCompletesOnceForEachReply()
+        {
+            ICube cube = LoadCube();
+            IQuery query = AnalyticsDataProvider.CreateQuery(Items(), Items(Filter(cube, "[Product]")), Items(), Items(Measure(cube, "Premium")), cube);
+            var reply = new ThreadLocal<object>();
+            _settings.SchemaManagerService.ExecuteCommandCompleted += (s, e) => reply.Value = e;
+            var replies = new BlockingCollection<object>();
+            var command = new AnalyticsCommand((Database)_schema.Databases[0], _settings) { ExecuteCommandCompleted = (s, e) => replies.Add(reply.Value) };
+
+            command.ExecuteCommandAsync(query);
+            command.ExecuteCommandAsync(query);
+
+            Assert.NotSame(Take(replies), Take(replies));
+        }
+
+        [Fact]
+        public void EachStatementOfACommandIsReadWithItsOwnAxes()
+        {
+            ICube cube = LoadCube();
+            FilterViewModelBase product = Filter(cube, "[Product]");
+            Expand(product.FilterMembers[0]);
+            IQuery rows = AnalyticsDataProvider.CreateQuery(Items(), Items(product), Items(), Items(Measure(cube, "Premium")), cube);
+            IQuery columns = AnalyticsDataProvider.CreateQuery(Items(), Items(), Items(Filter(cube, "[Region]")), Items(Measure(cube, "Premium")), cube);
+            var results = new BlockingCollection<IResult>();
+            var command = new AnalyticsCommand((Database)_schema.Databases[0], _settings) { ExecuteCommandCompleted = (s, e) => results.Add(e.Result) };
+
+            command.ExecuteCommandAsync(rows);
+            command.ExecuteCommandAsync(columns);
+
+            Assert.Contains(new[] { Take(results), Take(results) }, r => Names(r.RowAxis).SequenceEqual(new[] { "All", "Motor", "Home" }));
+        }
+
+        [Fact]
+        public void AnAxisSetOfSeveralTuplesIsTheirUnion()
+        {
+            ICube cube = LoadCube();
+            ILevel line = cube.Dimensions["[Product]"].Hierarchies[0].Levels[1];
+            LoadMembers(() => _provider.LoadMembersAsync(cube, line));
+
+            string statement = Statement.Of(new Infragistics.Olap.Data.Base.Query(Axis(new[] { line.Members[0] }, new[] { line.Members[1] }), null, null, cube));
+
+            Assert.Contains("(Hierarchize({AddCalculatedMembers({[Product].[Line].&[Motor]}),AddCalculatedMembers({[Product].[Line].&[Home]})}))", statement);
+        }
+
+        [Fact]
+        public void AnAggregatedMemberWithChildrenListsThemAfterIt()
+        {
+            ICube cube = LoadCube();
+            ILevel years = cube.Dimensions["[Date]"].Hierarchies[0].Levels[1];
+            LoadMembers(() => _provider.LoadMembersAsync(cube, years));
+            LoadMembers(() => _provider.LoadMembersAsync(cube, years.Members[1]));
+
+            string statement = Statement.Of(new Infragistics.Olap.Data.Base.Query(null, null, Axis(years.Members.ToArray()), cube));
+
+            Assert.StartsWith("WITH MEMBER [Date].[Calendar].[Set0_1] AS Aggregate({[Date].[Calendar].&[2011],[Date].[Calendar].&[2012],[Date].[Calendar].&[2012-Q1],[Date].[Calendar].&[2012-Q2]})", statement);
         }
     }
 }

@@ -252,13 +252,15 @@ namespace Insurer.Analytics.DataProvider.DataProvider
         /// <param name="currentQuery">The current query.</param>
         public void ExecuteCommandAsync(IQuery currentQuery)
         {
-            // The handler reads the axes from this field when the reply arrives, not from the
-            // argument, so a later call replaces the query it reads.
+            // The query is also kept in this field, but the handler reads the axes from the
+            // argument of its own call, so a later call does not change how an earlier reply is
+            // read.
             _currentQuery = currentQuery;
+            CancelPending = false;
             string commandText = GenerateCommand(currentQuery);
 
-            // Once a cancel has been requested, every later call returns here, because nothing in
-            // this class sets the flag back to false.
+            // A cancel requested while the command text is generated stops this call here; each
+            // call starts with the flag cleared.
             if (CancelPending)
             {
                 return;
@@ -271,8 +273,9 @@ namespace Insurer.Analytics.DataProvider.DataProvider
 
                 if (args.Error == null && !args.Cancelled)
                 {
-                    // Do not process results from outdated commands.
-                    if (args.UserState as string != commandText)
+                    // Do not process results from outdated commands. Each call's text is its own
+                    // string instance, so a rerun of the same statement takes only its own reply.
+                    if (!ReferenceEquals(args.UserState, commandText))
                     { 
                         return;
                     }
@@ -280,7 +283,7 @@ namespace Insurer.Analytics.DataProvider.DataProvider
                     // Generate column axis.
                     AxisDataDto columnAxis = null;
 
-                    if (_currentQuery.ColumnAxis != null)
+                    if (currentQuery.ColumnAxis != null)
                     {
                         columnAxis = args.Result.Axes[0];
                     }
@@ -288,7 +291,7 @@ namespace Insurer.Analytics.DataProvider.DataProvider
                     // Generate row axis.
                     AxisDataDto rowAxis = null;
 
-                    if (_currentQuery.RowAxis != null)
+                    if (currentQuery.RowAxis != null)
                     {
                         // When the query has a column axis it comes first in the reply, so the row
                         // axis moves to index 1; with no column axis the rows are the only axis
@@ -304,7 +307,7 @@ namespace Insurer.Analytics.DataProvider.DataProvider
 
                     ExecuteCommandCompleted(this, new Infragistics.Olap.ExecuteCommandCompletedEventArgs(result, null, false, null));
                 }
-                else if (args.UserState as string == commandText)
+                else if (ReferenceEquals(args.UserState, commandText))
                 {
                     _analyticsService.ExecuteCommandCompleted -= handler;
                     ExecuteCommandCompleted(this, new Infragistics.Olap.ExecuteCommandCompletedEventArgs(null, args.Error, args.Cancelled, null));
@@ -313,7 +316,7 @@ namespace Insurer.Analytics.DataProvider.DataProvider
 
             _analyticsService.ExecuteCommandCompleted += handler;
             // The command text is passed twice, once as the statement and once as the user state
-            // that the handler compares on return.
+            // whose instance the handler compares on return.
             _analyticsService.ExecuteCommandAsync(_database.ServerRegistration, commandText, commandText);
         }
 
@@ -647,9 +650,8 @@ namespace Insurer.Analytics.DataProvider.DataProvider
         /// <param name="members">The members.</param>
         private static void RenderMembersList(StringBuilder commandText, ICollection<IMember> members)
         {
-            // This writes each level's unique names and then recurses into their children. No
-            // comma is written between levels, so it is only well formed when the recursion stops
-            // after one level.
+            // This writes each level's unique names and then recurses into their children, with a
+            // comma between one level and the next.
             if (members != null && members.Count > 0)
             {
                 List<IMember> newMembers = new List<IMember>();
@@ -666,6 +668,11 @@ namespace Insurer.Analytics.DataProvider.DataProvider
                     commandText.Append(member.UniqueName);
                     newMembers.AddRange(member.Members);
                     addComma = true;
+                }
+
+                if (newMembers.Count > 0)
+                {
+                    commandText.Append(CommaStringConstant);
                 }
 
                 RenderMembersList(commandText, newMembers);
@@ -770,13 +777,31 @@ namespace Insurer.Analytics.DataProvider.DataProvider
                     commandText.Append(OpenBracketStringConstant);
                 }
 
-                // Several tuples are written with no comma between them, so this is only well
-                // formed when the set holds a single tuple.
+                // Several tuples are written as one set, {AddCalculatedMembers(...),...}; a single
+                // tuple is written alone.
+                if (set.Tuples.Count > 1)
+                {
+                    commandText.Append(OpenCurlyBracketStringConstant);
+                }
+
+                var addComma = false;
+
                 foreach (var tuple in set.Tuples)
                 {
+                    if (addComma)
+                    {
+                        commandText.Append(CommaStringConstant);
+                    }
+
                     commandText.Append(AddCalculatedMembersStringConstant).Append(OpenBracketStringConstant);
                     RenderTuple(commandText, tuple);
                     commandText.Append(CloseBracketStringConstant);
+                    addComma = true;
+                }
+
+                if (set.Tuples.Count > 1)
+                {
+                    commandText.Append(CloseCurlyBracketStringConstant);
                 }
 
                 if (set.ExceptMembers.Count > 0)

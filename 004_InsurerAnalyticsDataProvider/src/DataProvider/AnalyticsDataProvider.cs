@@ -60,8 +60,7 @@ namespace Insurer.Analytics.DataProvider.DataProvider
         private void OnGetSchemaCompleted(object sender, GetRegisteredServersCompletedEventArgs e)
         {
             // On an error or an empty server list the cached schema is left as it was, which is
-            // null on the first load. Completion is still raised with no error, so callers receive
-            // that schema.
+            // null on the first load. Completion carries the call's error, if any, with that schema.
             if (e.Error == null && e.Result.Count > 0)
             {
                 var serverRegistrationDto = e.Result;
@@ -69,7 +68,7 @@ namespace Insurer.Analytics.DataProvider.DataProvider
                 _currentSchema = new Model.Schema(dbs);
             }
 
-            OnLoadSchemaCompleted(new LoadSchemaCompletedEventArgs(_currentSchema, null, false, null));
+            OnLoadSchemaCompleted(new LoadSchemaCompletedEventArgs(_currentSchema, e.Error, e.Cancelled, null));
         }
 
         #region Catalog, Cubes
@@ -94,17 +93,22 @@ namespace Insurer.Analytics.DataProvider.DataProvider
         }
         private void OnSchemaManagerService_GetSchemaCompleted(object sender, GetSchemaCompletedEventArgs e)
         {
-            // The DTO list is replaced on each completion, but cubes are only appended to the
-            // schema. Loading a catalogue again adds its cubes on top of those already held.
+            // The DTO list and the schema's cubes are replaced on each completion, so loading a
+            // catalogue again holds only its own cubes. A failed call leaves both empty and
+            // completion carries its error.
             _currentCubeDtos = new List<CubeDto>();
-            foreach (CubeDto cubeDto in e.Result)
+            _currentSchema = new Model.Schema(_currentSchema.Databases.ToList());
+            if (e.Error == null && !e.Cancelled)
             {
-                var cube = new Model.Cube(cubeDto);
-                _currentSchema.AddCube(cube);
-                _currentCubeDtos.Add(cubeDto);
+                foreach (CubeDto cubeDto in e.Result)
+                {
+                    var cube = new Model.Cube(cubeDto);
+                    _currentSchema.AddCube(cube);
+                    _currentCubeDtos.Add(cubeDto);
+                }
             }
 
-            OnLoadCubesCompleted(new LoadCubesCompletedEventArgs(_currentSchema, null, false, null));
+            OnLoadCubesCompleted(new LoadCubesCompletedEventArgs(_currentSchema, e.Error, e.Cancelled, null));
         }
 
         #endregion // Catalog, Cubes
@@ -197,15 +201,15 @@ namespace Insurer.Analytics.DataProvider.DataProvider
                 handler = (s, args) =>
                 {
                     // Every pending request shares one service event, so each handler also sees
-                    // replies meant for other requests. A successful reply that does not carry
+                    // replies meant for other requests. A reply, failed or not, that does not carry
                     // this request's parent member as UserState is ignored. The handler returns
                     // without detaching so that it stays attached for its own reply.
+                    var userState = args.UserState as IMember;
+                    if (userState == null || userState != parentMember)
+                        return;
+
                     if (args.Error == null && !args.Cancelled)
                     {
-                        var userState = args.UserState as IMember;
-                        if (userState == null || userState != parentMember)
-                            return;
-
                         ClearMemberChildren(parentMember as Model.Member);
 
                         foreach (MemberDto dto in args.Result)
@@ -219,8 +223,8 @@ namespace Insurer.Analytics.DataProvider.DataProvider
                     }
 
                     // The handler detaches itself before completion is raised. A failed or
-                    // cancelled reply also detaches it and reports the error, with the requested
-                    // object as state.
+                    // cancelled reply to this request also detaches it and reports the error, with
+                    // the requested object as state.
                     SchemaManagerService.LoadFilterMemberMembersCompleted -= handler;
                     OnLoadMembersCompleted(new System.ComponentModel.AsyncCompletedEventArgs(args.Error, args.Cancelled, parentMember));
                 };
@@ -250,14 +254,14 @@ namespace Insurer.Analytics.DataProvider.DataProvider
                 System.EventHandler<Insurer.Analytics.ServiceReferences.SchemaManagerService.LoadFilterMemberMembersCompletedEventArgs> handler = null;
                 handler = (s, args) =>
                 {
+                    // Same reply filter as above, keyed on the filter member object passed as user
+                    // state.
+                    var userState = args.UserState as IFilterMember;
+                    if (userState == null || userState != filterMember)
+                        return;
+
                     if (args.Error == null && !args.Cancelled)
                     {
-                        // Same reply filter as above, keyed on the filter member object passed as
-                        // user state.
-                        var userState = args.UserState as IFilterMember;
-                        if (userState == null || userState != filterMember)
-                            return;
-
                         // Children are attached to the filter member's underlying member. The
                         // filter member itself is not changed.
                         var parentMember = filterMember.Member as Model.Member;
@@ -296,14 +300,13 @@ namespace Insurer.Analytics.DataProvider.DataProvider
                 System.EventHandler<Insurer.Analytics.ServiceReferences.SchemaManagerService.LoadLevelMembersCompletedEventArgs> handler = null;
                 handler = (s, args) =>
                 {
+                    // Same reply filter as above, keyed on the level object passed as user state.
+                    var userState = args.UserState as ILevel;
+                    if (userState == null || userState != level)
+                        return;
+
                     if (args.Error == null && !args.Cancelled)
                     {
-                        // Same reply filter as above, keyed on the level object passed as user
-                        // state.
-                        var userState = args.UserState as ILevel;
-                        if (userState == null || userState != level)
-                            return;
-
                         // Existing members of the level are cleared before the new list is added,
                         // so reloading a level replaces its members rather than duplicating them.
                         ClearMemberChildren(level as Model.Level);

@@ -167,12 +167,13 @@ namespace Insurer.Analytics.DataProvider.DataProvider
 				if ( filterMember.FilterMembers == null )
 				{
 					membersLoadRequested = true;
-					// The handler is never unsubscribed, so each later load completion for this
-					// same member rebuilds and reruns the query again.
+					// The handler unsubscribes itself once this member's load completes, so the
+					// query is rebuilt and rerun once.
 					eventHandler = ( sender, args ) =>
 					{
 						if ( filterMember.Equals( args.UserState ) )
 						{
+							filterMember.FilterViewModel.LoadFilterMembersCompleted -= eventHandler;
 							CurrentQuery = AnalyticsDataProvider.CreateQuery( Filters.ToList(), Rows.ToList(), Columns.ToList(), Measures.ToList(), Cube );
 							BuildDataAsync();
 						}
@@ -321,7 +322,7 @@ namespace Insurer.Analytics.DataProvider.DataProvider
 
 		/// <summary>
 		/// The first chain for a view model starts the member load and waits for completion; later
-		/// chains drill immediately if members are present, else queue.
+		/// chains queue too, and drill immediately if members are present.
 		/// </summary>
 		private void ResolveMembersChain( IFilterViewModel filterViewModel, PrefilteredMemberInfo rootMember )
 		{
@@ -336,6 +337,7 @@ namespace Insurer.Analytics.DataProvider.DataProvider
 			}
 			else if ( filterViewModel.FilterMembers != null )
 			{
+				prefilteredMembers.Add( rootMember );
 				DrillFilterMember( rootMember, filterViewModel, null );
 			}
 			else
@@ -499,16 +501,18 @@ namespace Insurer.Analytics.DataProvider.DataProvider
 			{
 				ParentInFront = ParentInFront
 			};
+			// The build's fields are shared with the next build, so a reply that comes once this
+			// build is cancelled or over is dropped.
 			analyticsCommand.ExecuteCommandCompleted = (EventHandler<ExecuteCommandCompletedEventArgs>)Delegate.Combine( analyticsCommand.ExecuteCommandCompleted,
-			                                                                                                             new EventHandler<ExecuteCommandCompletedEventArgs>( AnalyticsCommandExecuteCommandCompleted ) );
+			                                                                                                             new EventHandler<ExecuteCommandCompletedEventArgs>( ( sender, args ) => { if ( backgroundWorker.IsBusy && !backgroundWorker.CancellationPending ) AnalyticsCommandExecuteCommandCompleted( sender, args ); } ) );
 			analyticsCommand.ExecuteCommandAsync( CurrentQuery );
 			while ( _buildDataWorking )
 			{
 				if ( backgroundWorker.CancellationPending )
 				{
-					_buildDataWorking = false;
 					// On cancellation the command is asked to stop and the method returns at once,
-					// without waiting for a completion event.
+					// without waiting for a completion event; the shared flag is left to the next
+					// build.
 					analyticsCommand.ExecuteCommandCancelAsync();
 					return;
 				}

@@ -17,8 +17,9 @@ namespace Insurer.Analytics.DataProvider.Model
 
 
         /// <summary>
-        /// Hides the base DimensionType, so code typed as the base type does not see this value.
+        /// Hides the base DimensionType but keeps its value there, so code typed as the base type
+        /// sees the parsed type.
         /// </summary>
-        protected new DimensionType DimensionType { get; set; }
+        protected new DimensionType DimensionType { get { return base.DimensionType; } set { base.DimensionType = value; } }
     }
 }
