@@ -18,12 +18,14 @@ namespace Insurer.Analytics.Tests
 {
     public class AnalyticsDataProviderTests : IClassFixture<StandInServices>
     {
+        private readonly StandInServices _services;
         private readonly AnalyticsConnectionSettings _settings;
         private readonly AnalyticsDataProvider _provider;
         private ISchema _schema;
 
         public AnalyticsDataProviderTests(StandInServices services)
         {
+            _services = services;
             _settings = new AnalyticsConnectionSettings(services.SchemaManagerClient());
             _provider = new AnalyticsDataProvider(new AnalyticsConnection(_settings));
         }
@@ -92,11 +94,6 @@ namespace Insurer.Analytics.Tests
             if (!items.TryTake(out item, TimeSpan.FromSeconds(30)))
                 throw new TimeoutException();
             return item;
-        }
-
-        private static AnalyticsDataProvider Provider(SchemaManagerServiceClient client)
-        {
-            return new AnalyticsDataProvider(new AnalyticsConnection(new AnalyticsConnectionSettings(client)));
         }
 
         private class Statement : AnalyticsCommand
@@ -226,9 +223,7 @@ namespace Insurer.Analytics.Tests
         [Fact]
         public void AFailedServerListIsTheSchemaLoadsError()
         {
-            var services = new StandInServices();
-            services.Dispose();
-            AnalyticsDataProvider provider = Provider(services.SchemaManagerClient());
+            var provider = new AnalyticsDataProvider(new AnalyticsConnection(new AnalyticsConnectionSettings(new SchemaManagerServiceClient("BasicHttpBinding_ISchemaManagerService", _services.Address("NoSuchService")))));
 
             Assert.NotNull(Completed<LoadSchemaCompletedEventArgs>(h => provider.LoadSchemaCompleted += h, provider.LoadSchemaAsync).Error);
         }
@@ -236,12 +231,11 @@ namespace Insurer.Analytics.Tests
         [Fact]
         public void AFailedCubeLoadIsTheCubeLoadsError()
         {
-            var services = new StandInServices();
-            AnalyticsDataProvider provider = Provider(services.SchemaManagerClient());
-            ISchema schema = Completed<LoadSchemaCompletedEventArgs>(h => provider.LoadSchemaCompleted += h, provider.LoadSchemaAsync).Result;
-            services.Dispose();
+            _schema = Completed<LoadSchemaCompletedEventArgs>(h => _provider.LoadSchemaCompleted += h, _provider.LoadSchemaAsync).Result;
+            // The server refuses a registration it does not hold.
+            ((Database)_schema.Databases[0]).ServerRegistration.Name = "Unregistered";
 
-            Assert.NotNull(Completed<LoadCubesCompletedEventArgs>(h => provider.LoadCubesCompleted += h, () => provider.LoadCubesAsync(schema.Databases[0].Name)).Error);
+            Assert.NotNull(Completed<LoadCubesCompletedEventArgs>(h => _provider.LoadCubesCompleted += h, () => _provider.LoadCubesAsync(_schema.Databases[0].Name)).Error);
         }
 
         [Fact]
