@@ -70,9 +70,9 @@ namespace Insurer.Analytics.Infrastructure.Prism {
     /// <summary>
     /// Throws KeyNotFoundException for a package never queued by RecordPartToDownload.
     /// </summary>
-    private bool GetPartDownloaded(System.Uri info) {
+    private bool GetPartDownloaded(System.Uri partUri) {
       lock (_downloadedParts) {
-        return _downloadedParts[info];
+        return _downloadedParts[partUri];
       }
     }
 
@@ -80,10 +80,10 @@ namespace Insurer.Analytics.Infrastructure.Prism {
     /// Returns true only for the first request of an address, so one download starts per package
     /// even when several modules list it.
     /// </summary>
-    private bool RecordPartToDownload(System.Uri info) {
+    private bool RecordPartToDownload(System.Uri partUri) {
       lock (_downloadedParts) {
-        if (!_downloadedParts.ContainsKey(info)) {
-          _downloadedParts.Add(info, false);
+        if (!_downloadedParts.ContainsKey(partUri)) {
+          _downloadedParts.Add(partUri, false);
           return true;
         }
         return false;
@@ -93,10 +93,10 @@ namespace Insurer.Analytics.Infrastructure.Prism {
     /// <summary>
     /// Addresses never queued are ignored, so a stray completion adds no entry.
     /// </summary>
-    private void RecordPartDownloaded(System.Uri info) {
+    private void RecordPartDownloaded(System.Uri partUri) {
       lock (_downloadedParts) {
-        if (_downloadedParts.ContainsKey(info)) {
-          _downloadedParts[info] = true;
+        if (_downloadedParts.ContainsKey(partUri)) {
+          _downloadedParts[partUri] = true;
         }
       }
     }
@@ -347,11 +347,11 @@ namespace Insurer.Analytics.Infrastructure.Prism {
       }
     }
 
-    private void LoadExternalPart(System.Collections.Generic.List<Microsoft.Practices.Prism.Modularity.ModuleInfo> moduleInfos,System.Uri downloadingUri, System.Uri uri) {
+    private void LoadExternalPart(System.Collections.Generic.List<Microsoft.Practices.Prism.Modularity.ModuleInfo> moduleInfos,System.Uri downloadingUri, System.Uri partUri) {
       try {
         Microsoft.Practices.Prism.Modularity.IFileDownloader downloader = CreateDownloader();
         downloader.DownloadCompleted += ExternalPartDownloader_DownloadCompleted;
-        downloader.DownloadAsync(uri, uri);
+        downloader.DownloadAsync(partUri, partUri);
       } catch (System.Exception ex) {
         // A package download that cannot start fails every module waiting on the owning XAP.
         foreach (Microsoft.Practices.Prism.Modularity.ModuleInfo moduleInfo in moduleInfos) {
