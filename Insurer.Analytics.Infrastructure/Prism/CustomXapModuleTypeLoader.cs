@@ -223,8 +223,7 @@ namespace Insurer.Analytics.Infrastructure.Prism {
       System.Exception error = e.Error;
       if (error == null) {
         try {
-          System.IO.Stream stream = e.Result;
-          LoadAssemblyFromStream(stream, new System.Windows.AssemblyPart { Source = System.IO.Path.GetFileName(uri.ToString()).Replace(".zip", ".dll") });
+          LoadAssemblyFromStream(e.Result, new System.Windows.AssemblyPart { Source = System.IO.Path.GetFileName(uri.ToString()).Replace(".zip", ".dll") });
           // Marked only after a successful load, so a failed package keeps AllPartsDownloaded
           // false for every XAP that lists it.
           RecordPartDownloaded(uri);
