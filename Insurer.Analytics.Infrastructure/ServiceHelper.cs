@@ -14,12 +14,9 @@ namespace Insurer.Analytics.Infrastructure
 
         public static EndpointAddress GetEndPointAddress(string serviceName)
         {
-            Uri address;
-
             // The root URL is joined without a separator, so it must end with "/". The result must
             // be absolute, or Uri throws.
-            address = new Uri(string.Format("{0}{1}.svc", InitParamsHelper.RootServiceUrl, serviceName), UriKind.Absolute);
-            return new EndpointAddress(address, new AddressHeader[0]);
+            return new EndpointAddress(new Uri(string.Format("{0}{1}.svc", InitParamsHelper.RootServiceUrl, serviceName), UriKind.Absolute), new AddressHeader[0]);
         }
     }
 }
