@@ -14,7 +14,7 @@ namespace Insurer.Analytics.Infrastructure.Navigation {
 
     public NavigationItemViewModel(Microsoft.Practices.Prism.Regions.IRegionManager regionManager) {
       _regionManager = regionManager;
-      Microsoft.Practices.Prism.Regions.IRegion region = regionManager.Regions["MainRegion"];
+      Microsoft.Practices.Prism.Regions.IRegion region = regionManager.Regions[Insurer.Analytics.Infrastructure.Constants.RegionNames.MainRegion];
       if (region != null && region.NavigationService != null) {
         // Subscribed at construction, so selection follows every navigation of the region,
         // including ones started elsewhere.
@@ -69,11 +69,11 @@ namespace Insurer.Analytics.Infrastructure.Navigation {
     /// <summary>
     /// The command parameter is ignored; the target is always NavigationItemUri.
     /// </summary>
-    private void DoNavigation(string str) {
-      Microsoft.Practices.Prism.Regions.RegionManagerExtensions.RequestNavigate(_regionManager, "MainRegion", NavigationItemUri);
+    private void DoNavigation(string parameter) {
+      Microsoft.Practices.Prism.Regions.RegionManagerExtensions.RequestNavigate(_regionManager, Insurer.Analytics.Infrastructure.Constants.RegionNames.MainRegion, NavigationItemUri);
     }
 
-    private bool CanDoNavigation(string str) {
+    private bool CanDoNavigation(string parameter) {
       return !NavigationItemSelected;
     }
   }
