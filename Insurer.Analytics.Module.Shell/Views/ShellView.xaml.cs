@@ -143,7 +143,7 @@ namespace Insurer.Analytics.Module.Shell.Views
         /// <summary>
         /// Looks up the DoubleAnimation inside the LeftStateExpanded storyboard by walking the
         /// visual state groups on ShellRoot. It relies on the animation being the storyboard's
-        /// first child. It returns null if the group or state is renamed in XAML.
+        /// first child. It returns null if that child is not a DoubleAnimation.
         /// </summary>
         private DoubleAnimation ExpandLeftColumnWidthAnimation
         {
