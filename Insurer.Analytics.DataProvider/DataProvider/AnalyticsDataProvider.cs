@@ -28,7 +28,7 @@ namespace Insurer.Analytics.DataProvider.DataProvider
             // Both handlers are attached once, for the provider's lifetime. The service is looked
             // up again through ConnectionSettings on every access. If the settings are not
             // AnalyticsConnectionSettings, the property returns null and these lines throw.
-            SchemaManagerService.GetRegisteredServersCompleted += OnGetSchemaCompleted;
+            SchemaManagerService.GetRegisteredServersCompleted += OnGetRegisteredServersCompleted;
             SchemaManagerService.GetSchemaCompleted += OnSchemaManagerService_GetSchemaCompleted;
         }
 
@@ -57,7 +57,7 @@ namespace Insurer.Analytics.DataProvider.DataProvider
             SchemaManagerService.GetRegisteredServersAsync();
         }
 
-        private void OnGetSchemaCompleted(object sender, GetRegisteredServersCompletedEventArgs e)
+        private void OnGetRegisteredServersCompleted(object sender, GetRegisteredServersCompletedEventArgs e)
         {
             // On an error or an empty server list the cached schema is left as it was, which is
             // null on the first load. Completion carries the call's error, if any, with that schema.
