@@ -63,8 +63,7 @@ namespace Insurer.Analytics.DataProvider.DataProvider
             // null on the first load. Completion carries the call's error, if any, with that schema.
             if (e.Error == null && e.Result.Count > 0)
             {
-                var serverRegistrationDto = e.Result;
-                var dbs = new List<Infragistics.Olap.Data.Xmla.IDatabase>(serverRegistrationDto.Select(serverInfoDto => new Model.Database(serverInfoDto)).ToList());
+                var dbs = new List<Infragistics.Olap.Data.Xmla.IDatabase>(e.Result.Select(serverRegistrationDto => new Model.Database(serverRegistrationDto)).ToList());
                 _currentSchema = new Model.Schema(dbs);
             }
 
@@ -407,9 +406,7 @@ namespace Insurer.Analytics.DataProvider.DataProvider
 
             if (items.Count > 0)
             {
-                var areaItems = items;
-
-                foreach (var areaItem in areaItems)
+                foreach (var areaItem in items)
                 {
                     var tuples = new List<ITuple>();
                     var members = new List<IMember>();
