@@ -187,7 +187,7 @@ namespace Insurer.Analytics.DataProvider.DataProvider
         /// Loads level members for specified parent member.
         /// </summary>
         /// <param name="cube">The cube that contains the member.</param>
-        /// <param name="parentMember">The member for which levels are retrieved.</param>
+        /// <param name="parentMember">The member whose child members are retrieved.</param>
         /// <remarks>
         /// When the operation completes, the <see cref="DataProviderBase.LoadMembersCompletedEvent">LoadMembersCompleted</see> event fires.
         /// </remarks>
