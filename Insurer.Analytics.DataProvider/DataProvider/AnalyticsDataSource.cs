@@ -96,17 +96,14 @@ namespace Insurer.Analytics.DataProvider.DataProvider
 		{
 			// When a query already exists, only its three axes are reused in a new Query over the
 			// current Cube, so the previous query object is always replaced rather than changed.
-			IQuery currentQuery = AnalyticsDataProvider.CreateQuery(Filters.ToList(), Rows.ToList(), Columns.ToList(), Measures.ToList(), Cube);
+			IQuery query = AnalyticsDataProvider.CreateQuery(Filters.ToList(), Rows.ToList(), Columns.ToList(), Measures.ToList(), Cube);
 			if ( CurrentQuery != null )
 			{
-				IQueryAxis rowAxis = currentQuery.RowAxis;
-				IQueryAxis columnAxis = currentQuery.ColumnAxis;
-                IQueryAxis slicerAxis = currentQuery.SlicerAxis;
-				CurrentQuery = new Query( rowAxis, columnAxis, slicerAxis, Cube );
+				CurrentQuery = new Query( query.RowAxis, query.ColumnAxis, query.SlicerAxis, Cube );
 			}
 			else
 			{
-				CurrentQuery = currentQuery;
+				CurrentQuery = query;
 			}
 		}
 
