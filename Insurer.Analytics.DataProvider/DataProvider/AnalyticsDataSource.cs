@@ -500,8 +500,7 @@ namespace Insurer.Analytics.DataProvider.DataProvider
 			};
 			// The build's fields are shared with the next build, so a reply that comes once this
 			// build is cancelled or over is dropped.
-			analyticsCommand.ExecuteCommandCompleted = (EventHandler<ExecuteCommandCompletedEventArgs>)Delegate.Combine( analyticsCommand.ExecuteCommandCompleted,
-			                                                                                                             new EventHandler<ExecuteCommandCompletedEventArgs>( ( sender, args ) => { if ( backgroundWorker.IsBusy && !backgroundWorker.CancellationPending ) AnalyticsCommandExecuteCommandCompleted( sender, args ); } ) );
+			analyticsCommand.ExecuteCommandCompleted += ( sender, args ) => { if ( backgroundWorker.IsBusy && !backgroundWorker.CancellationPending ) AnalyticsCommandExecuteCommandCompleted( sender, args ); };
 			analyticsCommand.ExecuteCommandAsync( CurrentQuery );
 			while ( _buildDataWorking )
 			{
