@@ -286,23 +286,23 @@ namespace Insurer.Analytics.DataProvider.DataProvider
 					string memberValue = match.Value;
 					// Strips the braced part so the bare hierarchy name can be matched against the
 					// cube; names not in the cube are skipped.
-					Match memberMatch = Regex.Match( memberValue, "(\\[.+?\\][\\.]?)+" );
+					Match hierarchyMatch = Regex.Match( memberValue, "(\\[.+?\\][\\.]?)+" );
 					IHierarchy hierarchy = Cube.Dimensions
                         .SelectMany( d => d.Hierarchies )
-                        .Where( h => h.UniqueName == memberMatch.Value )
+                        .Where( h => h.UniqueName == hierarchyMatch.Value )
                         .FirstOrDefault();
 					if ( hierarchy != null )
 					{
-						Match countMatch = Regex.Match( memberValue, "(\\{.+?\\})" );
+						Match memberListMatch = Regex.Match( memberValue, "(\\{.+?\\})" );
 						FilterViewModelBase filterViewModel = new FilterViewModelBase( DataProvider, Cube, hierarchy, ParentInFront );
                         HasInitializationData = true;
 						// With a member list, each listed member is loaded and its chain resolved
 						// through ResolveMembersChain; without one, all top-level members are
 						// loaded.
-						if ( !string.IsNullOrEmpty( countMatch.Value ) )
+						if ( !string.IsNullOrEmpty( memberListMatch.Value ) )
 						{
 						    hierarchiesCollection.Add( filterViewModel );
-							foreach ( Match member in Regex.Matches( countMatch.Value, "(\\[.+?\\][\\.]?[&]?)+" ) )
+							foreach ( Match member in Regex.Matches( memberListMatch.Value, "(\\[.+?\\][\\.]?[&]?)+" ) )
 							{
 								DataProvider.LoadMembers( Cube, filterViewModel, member.Value, MemberTreeOperation.Children, ResolveMembersChain );
 							}
