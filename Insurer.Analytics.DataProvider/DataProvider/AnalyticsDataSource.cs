@@ -251,18 +251,18 @@ namespace Insurer.Analytics.DataProvider.DataProvider
 		{
 			if ( e.Error == null && !e.Cancelled && e.Result != null )
 			{
-				ObservableCollection<IDatabase> observableCollection = new ObservableCollection<IDatabase>();
+				ObservableCollection<IDatabase> databases = new ObservableCollection<IDatabase>();
 				Model.Schema schema = e.Result as Model.Schema;
-				foreach ( IDatabase current in schema.Databases )
+				foreach ( IDatabase database in schema.Databases )
 				{
-					observableCollection.Add( current );
+					databases.Add( database );
 				}
 				// An empty database list leaves _databasesLoaded false, so Database assignments
 				// stay ignored.
-				if ( observableCollection.Count > 0 )
+				if ( databases.Count > 0 )
 				{
 					_databasesLoaded = true;
-					Databases = new OlapElementCollection<IDatabase>( observableCollection );
+					Databases = new OlapElementCollection<IDatabase>( databases );
 					Database = Databases[ 0 ];
 					// Only reached if the first database was rejected, e.g. while changes are
 					// suppressed; then the same setter guard applies to the lookup by name.
@@ -440,16 +440,16 @@ namespace Insurer.Analytics.DataProvider.DataProvider
 
 		private void UnsubscribeLoadMembersNotifications( IFilterViewModel filterViewModel, PrefilteredMemberInfo rootMember )
 		{
-			List<PrefilteredMemberInfo> prefilteredMemberInfo;
-			if ( _filterViewModelPreFilteredMembers.TryGetValue( filterViewModel, out prefilteredMemberInfo ) )
+			List<PrefilteredMemberInfo> prefilteredMembers;
+			if ( _filterViewModelPreFilteredMembers.TryGetValue( filterViewModel, out prefilteredMembers ) )
 			{
 				// Chains are stored by their root, so the walk goes up before removing.
 				while ( rootMember.Parent != null )
 				{
 					rootMember = rootMember.Parent;
 				}
-				prefilteredMemberInfo.Remove( rootMember );
-				if ( prefilteredMemberInfo.Count == 0 )
+				prefilteredMembers.Remove( rootMember );
+				if ( prefilteredMembers.Count == 0 )
 				{
 					filterViewModel.DataProvider.LoadMembersCompleted -= FilterViewModelLoadMembersCompleted;
 					_filterViewModelPreFilteredMembers.Remove( filterViewModel );
