@@ -358,13 +358,13 @@ namespace Insurer.Analytics.DataProvider.DataProvider
             int columnCount = cells.GetLength(1);
             for (int i = 0; i < cellsData.Count; i++)
             {
-                CellDataDto current = cellsData[i];
+                CellDataDto cellData = cellsData[i];
                 
                 // Compute the current cell's column and row.
-                int j = i % columnCount;
-                int k = i / columnCount;
+                int column = i % columnCount;
+                int row = i / columnCount;
 
-                cells[k, j] = new Cell(current.Value, current.FormattedValue);
+                cells[row, column] = new Cell(cellData.Value, cellData.FormattedValue);
             }
         }
 
