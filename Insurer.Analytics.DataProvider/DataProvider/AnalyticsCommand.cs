@@ -453,14 +453,13 @@ namespace Insurer.Analytics.DataProvider.DataProvider
                     }
 
                     // Prefix sum the result.
-                    int firstHierarchyItem = 0;
+                    int runningTotal = 0;
                     // Running totals turn the per-hierarchy widths into cumulative origins. Widths
                     // {3, 2} become {3, 5}.
                     for (int i = 0; i < hierarchyOrigins.Length; i++)
                     {
-                        int previousVelue = hierarchyOrigins[i];
-                        firstHierarchyItem += previousVelue;
-                        hierarchyOrigins[i] = firstHierarchyItem;
+                        runningTotal += hierarchyOrigins[i];
+                        hierarchyOrigins[i] = runningTotal;
                     }
                 }
                 else
