@@ -401,10 +401,10 @@ namespace Insurer.Analytics.DataProvider.DataProvider
                     int memberIndex = 0;
                     foreach (MemberDto memberData in position.Members)
                     {
-                        bool isDrilledDown = false;
+                        bool isTotal = false;
                         if (memberData.DrilledDown)
                         {
-                            isDrilledDown = true;
+                            isTotal = true;
                         }
                         else if (!memberData.ParentSameAsPrevious && previousPosition != null)
                         {
@@ -412,13 +412,13 @@ namespace Insurer.Analytics.DataProvider.DataProvider
                             // the current one.
                             if (previousPosition.Members[memberIndex].ParentUniqueName == memberData.UniqueName)
                             {
-                                isDrilledDown = true;
+                                isTotal = true;
                             }
                         }
 
                         Member member = new Member(memberData.Name, memberData.UniqueName, memberData.Caption,
                             memberData.ParentUniqueName, memberData.LevelName, memberData.LevelDepth, null,
-                            memberData.ChildCount, memberData.DrilledDown, memberData.ParentSameAsPrevious, isDrilledDown);
+                            memberData.ChildCount, memberData.DrilledDown, memberData.ParentSameAsPrevious, isTotal);
 
                         members.Add(member);
                         memberIndex++;
