@@ -911,11 +911,11 @@ namespace Insurer.Analytics.DataProvider.DataProvider
                         // The new member is named within the first member's dimension and
                         // hierarchy, the first two dot-separated parts, using the set and tuple
                         // counters. Set 0, tuple 1 gives [Set0_1].
-                        var setMember = tuple.Members[0].UniqueName.Split(new[] { '.' });
-                        var createSetMemberName = string.Format(CultureInfo.InvariantCulture, MemberNameTemplate, setMember[0], setMember[1], setIndex, memberIndex);
+                        var uniqueNameParts = tuple.Members[0].UniqueName.Split(new[] { '.' });
+                        var setMemberName = string.Format(CultureInfo.InvariantCulture, MemberNameTemplate, uniqueNameParts[0], uniqueNameParts[1], setIndex, memberIndex);
                         memberIndex++;
                         withClause.Append(MemberStringConstant);
-                        withClause.Append(createSetMemberName);
+                        withClause.Append(setMemberName);
                         withClause.Append(AsStringConstant);
                         withClause.Append(AggregateStringConstant);
                         withClause.Append(OpenBracketStringConstant);
@@ -924,7 +924,7 @@ namespace Insurer.Analytics.DataProvider.DataProvider
                         withClause.Append(CloseCurlyBracketStringConstant);
                         withClause.Append(CloseBracketStringConstant);
 
-                        commandText.Append(createSetMemberName);
+                        commandText.Append(setMemberName);
                     }
 
                     addComma = true;
