@@ -498,7 +498,7 @@ namespace Insurer.Analytics.DataProvider.DataProvider
                 {
                     // NON EMPTY is written first and removed again when the axis holds a measure
                     // set, so axes that carry measures keep their empty cells.
-                    if (query.ColumnAxis.Sets.OfType<IMeasureSet>().Select(querySet => querySet).FirstOrDefault() != null)
+                    if (query.ColumnAxis.Sets.OfType<IMeasureSet>().FirstOrDefault() != null)
                     { 
                         // The suffix just appended is removed, which works only because nothing
                         // has been written after it yet.
@@ -521,7 +521,7 @@ namespace Insurer.Analytics.DataProvider.DataProvider
 
                 commandText.Append(NonEmptyStringConstant);
             
-                if (query.RowAxis.Sets != null && query.RowAxis.Sets.OfType<IMeasureSet>().Select(querySet => querySet).FirstOrDefault() != null)
+                if (query.RowAxis.Sets != null && query.RowAxis.Sets.OfType<IMeasureSet>().FirstOrDefault() != null)
                 {
                     commandText.Remove(commandText.Length - NonEmptyStringConstant.Length, NonEmptyStringConstant.Length);
                 }
