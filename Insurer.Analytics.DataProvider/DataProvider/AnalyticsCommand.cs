@@ -730,14 +730,14 @@ namespace Insurer.Analytics.DataProvider.DataProvider
                 // hierarchize out parent columns
                 commandText.Append(OpenCurlyBracketStringConstant);
 
-                foreach (IMeasure member in set.Measures)
+                foreach (IMeasure measure in set.Measures)
                 {
                     if (addComma)
                     {
                         commandText.Append(CommaStringConstant);
                     }
 
-                    RenderMeasure(commandText, member);
+                    RenderMeasure(commandText, measure);
                     addComma = true;
                 }
 

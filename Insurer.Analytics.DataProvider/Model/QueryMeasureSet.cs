@@ -47,7 +47,7 @@ namespace Insurer.Analytics.DataProvider.Model
                 commandText.Append("{");
 
                 bool addComma = false;
-                foreach (IMeasure member in this.Measures)
+                foreach (IMeasure measure in this.Measures)
                 {
                     if (addComma)
                     {
@@ -56,7 +56,7 @@ namespace Insurer.Analytics.DataProvider.Model
 
                     // Every measure in this set must implement IQueryRenderer, or this cast
                     // throws.
-                    commandText.Append(((IQueryRenderer)member).Render());
+                    commandText.Append(((IQueryRenderer)measure).Render());
                     addComma = true;
                 }
 
