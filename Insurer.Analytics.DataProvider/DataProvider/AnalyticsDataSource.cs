@@ -423,7 +423,7 @@ namespace Insurer.Analytics.DataProvider.DataProvider
 				{
 					if ( parentFilterMember != null && parentFilterMember.IsSelected == false )
 					{
-						// if currentFilterMember.IsSelected == false - it is a 'deadend' member, we should stop at in.
+						// if parentFilterMember.IsSelected == false - it is a 'deadend' member, we should stop at in.
 						// for example if rootMember.IsSelected == false (It is neither set nor deselected, but some of members of the hierarchy should be selected),
 						// then filterViewModel.FilterMembers will be an empty collection - no selected members were found in the hierarchy.
 						// It's a shortcut for bunch of some 'deadend' members (for example lowest tier of time dimension - 'day')
