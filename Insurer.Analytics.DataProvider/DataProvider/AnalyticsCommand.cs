@@ -358,13 +358,13 @@ namespace Insurer.Analytics.DataProvider.DataProvider
             int columnCount = cells.GetLength(1);
             for (int i = 0; i < cellsData.Count; i++)
             {
-                CellDataDto current = cellsData[i];
+                CellDataDto cellData = cellsData[i];
                 
                 // Compute the current cell's column and row.
-                int j = i % columnCount;
-                int k = i / columnCount;
+                int column = i % columnCount;
+                int row = i / columnCount;
 
-                cells[k, j] = new Cell(current.Value, current.FormattedValue);
+                cells[row, column] = new Cell(cellData.Value, cellData.FormattedValue);
             }
         }
 
@@ -401,10 +401,10 @@ namespace Insurer.Analytics.DataProvider.DataProvider
                     int memberIndex = 0;
                     foreach (MemberDto memberData in position.Members)
                     {
-                        bool isDrilledDown = false;
+                        bool isTotal = false;
                         if (memberData.DrilledDown)
                         {
-                            isDrilledDown = true;
+                            isTotal = true;
                         }
                         else if (!memberData.ParentSameAsPrevious && previousPosition != null)
                         {
@@ -412,13 +412,13 @@ namespace Insurer.Analytics.DataProvider.DataProvider
                             // the current one.
                             if (previousPosition.Members[memberIndex].ParentUniqueName == memberData.UniqueName)
                             {
-                                isDrilledDown = true;
+                                isTotal = true;
                             }
                         }
 
                         Member member = new Member(memberData.Name, memberData.UniqueName, memberData.Caption,
                             memberData.ParentUniqueName, memberData.LevelName, memberData.LevelDepth, null,
-                            memberData.ChildCount, memberData.DrilledDown, memberData.ParentSameAsPrevious, isDrilledDown);
+                            memberData.ChildCount, memberData.DrilledDown, memberData.ParentSameAsPrevious, isTotal);
 
                         members.Add(member);
                         memberIndex++;
@@ -453,14 +453,13 @@ namespace Insurer.Analytics.DataProvider.DataProvider
                     }
 
                     // Prefix sum the result.
-                    int firstHierarchyItem = 0;
+                    int runningTotal = 0;
                     // Running totals turn the per-hierarchy widths into cumulative origins. Widths
                     // {3, 2} become {3, 5}.
                     for (int i = 0; i < hierarchyOrigins.Length; i++)
                     {
-                        int previousVelue = hierarchyOrigins[i];
-                        firstHierarchyItem += previousVelue;
-                        hierarchyOrigins[i] = firstHierarchyItem;
+                        runningTotal += hierarchyOrigins[i];
+                        hierarchyOrigins[i] = runningTotal;
                     }
                 }
                 else
@@ -499,7 +498,7 @@ namespace Insurer.Analytics.DataProvider.DataProvider
                 {
                     // NON EMPTY is written first and removed again when the axis holds a measure
                     // set, so axes that carry measures keep their empty cells.
-                    if (query.ColumnAxis.Sets.OfType<IMeasureSet>().Select(querySet => querySet).FirstOrDefault() != null)
+                    if (query.ColumnAxis.Sets.OfType<IMeasureSet>().FirstOrDefault() != null)
                     { 
                         // The suffix just appended is removed, which works only because nothing
                         // has been written after it yet.
@@ -522,7 +521,7 @@ namespace Insurer.Analytics.DataProvider.DataProvider
 
                 commandText.Append(NonEmptyStringConstant);
             
-                if (query.RowAxis.Sets != null && query.RowAxis.Sets.OfType<IMeasureSet>().Select(querySet => querySet).FirstOrDefault() != null)
+                if (query.RowAxis.Sets != null && query.RowAxis.Sets.OfType<IMeasureSet>().FirstOrDefault() != null)
                 {
                     commandText.Remove(commandText.Length - NonEmptyStringConstant.Length, NonEmptyStringConstant.Length);
                 }
@@ -731,14 +730,14 @@ namespace Insurer.Analytics.DataProvider.DataProvider
                 // hierarchize out parent columns
                 commandText.Append(OpenCurlyBracketStringConstant);
 
-                foreach (IMeasure member in set.Measures)
+                foreach (IMeasure measure in set.Measures)
                 {
                     if (addComma)
                     {
                         commandText.Append(CommaStringConstant);
                     }
 
-                    RenderMeasure(commandText, member);
+                    RenderMeasure(commandText, measure);
                     addComma = true;
                 }
 
@@ -912,11 +911,11 @@ namespace Insurer.Analytics.DataProvider.DataProvider
                         // The new member is named within the first member's dimension and
                         // hierarchy, the first two dot-separated parts, using the set and tuple
                         // counters. Set 0, tuple 1 gives [Set0_1].
-                        var setMember = tuple.Members[0].UniqueName.Split(new[] { '.' });
-                        var createSetMemberName = string.Format(CultureInfo.InvariantCulture, MemberNameTemplate, setMember[0], setMember[1], setIndex, memberIndex);
+                        var uniqueNameParts = tuple.Members[0].UniqueName.Split(new[] { '.' });
+                        var setMemberName = string.Format(CultureInfo.InvariantCulture, MemberNameTemplate, uniqueNameParts[0], uniqueNameParts[1], setIndex, memberIndex);
                         memberIndex++;
                         withClause.Append(MemberStringConstant);
-                        withClause.Append(createSetMemberName);
+                        withClause.Append(setMemberName);
                         withClause.Append(AsStringConstant);
                         withClause.Append(AggregateStringConstant);
                         withClause.Append(OpenBracketStringConstant);
@@ -925,7 +924,7 @@ namespace Insurer.Analytics.DataProvider.DataProvider
                         withClause.Append(CloseCurlyBracketStringConstant);
                         withClause.Append(CloseBracketStringConstant);
 
-                        commandText.Append(createSetMemberName);
+                        commandText.Append(setMemberName);
                     }
 
                     addComma = true;

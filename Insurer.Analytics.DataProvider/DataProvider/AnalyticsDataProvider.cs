@@ -28,7 +28,7 @@ namespace Insurer.Analytics.DataProvider.DataProvider
             // Both handlers are attached once, for the provider's lifetime. The service is looked
             // up again through ConnectionSettings on every access. If the settings are not
             // AnalyticsConnectionSettings, the property returns null and these lines throw.
-            SchemaManagerService.GetRegisteredServersCompleted += OnGetSchemaCompleted;
+            SchemaManagerService.GetRegisteredServersCompleted += OnGetRegisteredServersCompleted;
             SchemaManagerService.GetSchemaCompleted += OnSchemaManagerService_GetSchemaCompleted;
         }
 
@@ -57,14 +57,13 @@ namespace Insurer.Analytics.DataProvider.DataProvider
             SchemaManagerService.GetRegisteredServersAsync();
         }
 
-        private void OnGetSchemaCompleted(object sender, GetRegisteredServersCompletedEventArgs e)
+        private void OnGetRegisteredServersCompleted(object sender, GetRegisteredServersCompletedEventArgs e)
         {
             // On an error or an empty server list the cached schema is left as it was, which is
             // null on the first load. Completion carries the call's error, if any, with that schema.
             if (e.Error == null && e.Result.Count > 0)
             {
-                var serverRegistrationDto = e.Result;
-                var dbs = new List<Infragistics.Olap.Data.Xmla.IDatabase>(serverRegistrationDto.Select(serverInfoDto => new Model.Database(serverInfoDto)).ToList());
+                var dbs = new List<Infragistics.Olap.Data.Xmla.IDatabase>(e.Result.Select(serverRegistrationDto => new Model.Database(serverRegistrationDto)).ToList());
                 _currentSchema = new Model.Schema(dbs);
             }
 
@@ -188,7 +187,7 @@ namespace Insurer.Analytics.DataProvider.DataProvider
         /// Loads level members for specified parent member.
         /// </summary>
         /// <param name="cube">The cube that contains the member.</param>
-        /// <param name="parentMember">The member for which levels are retrieved.</param>
+        /// <param name="parentMember">The member whose child members are retrieved.</param>
         /// <remarks>
         /// When the operation completes, the <see cref="DataProviderBase.LoadMembersCompletedEvent">LoadMembersCompleted</see> event fires.
         /// </remarks>
@@ -407,9 +406,7 @@ namespace Insurer.Analytics.DataProvider.DataProvider
 
             if (items.Count > 0)
             {
-                var areaItems = items;
-
-                foreach (var areaItem in areaItems)
+                foreach (var areaItem in items)
                 {
                     var tuples = new List<ITuple>();
                     var members = new List<IMember>();

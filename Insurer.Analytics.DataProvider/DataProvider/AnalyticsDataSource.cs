@@ -96,17 +96,14 @@ namespace Insurer.Analytics.DataProvider.DataProvider
 		{
 			// When a query already exists, only its three axes are reused in a new Query over the
 			// current Cube, so the previous query object is always replaced rather than changed.
-			IQuery currentQuery = AnalyticsDataProvider.CreateQuery(Filters.ToList(), Rows.ToList(), Columns.ToList(), Measures.ToList(), Cube);
+			IQuery query = AnalyticsDataProvider.CreateQuery(Filters.ToList(), Rows.ToList(), Columns.ToList(), Measures.ToList(), Cube);
 			if ( CurrentQuery != null )
 			{
-				IQueryAxis rowAxis = currentQuery.RowAxis;
-				IQueryAxis columnAxis = currentQuery.ColumnAxis;
-                IQueryAxis slicerAxis = currentQuery.SlicerAxis;
-				CurrentQuery = new Query( rowAxis, columnAxis, slicerAxis, Cube );
+				CurrentQuery = new Query( query.RowAxis, query.ColumnAxis, query.SlicerAxis, Cube );
 			}
 			else
 			{
-				CurrentQuery = currentQuery;
+				CurrentQuery = query;
 			}
 		}
 
@@ -254,18 +251,18 @@ namespace Insurer.Analytics.DataProvider.DataProvider
 		{
 			if ( e.Error == null && !e.Cancelled && e.Result != null )
 			{
-				ObservableCollection<IDatabase> observableCollection = new ObservableCollection<IDatabase>();
+				ObservableCollection<IDatabase> databases = new ObservableCollection<IDatabase>();
 				Model.Schema schema = e.Result as Model.Schema;
-				foreach ( IDatabase current in schema.Databases )
+				foreach ( IDatabase database in schema.Databases )
 				{
-					observableCollection.Add( current );
+					databases.Add( database );
 				}
 				// An empty database list leaves _databasesLoaded false, so Database assignments
 				// stay ignored.
-				if ( observableCollection.Count > 0 )
+				if ( databases.Count > 0 )
 				{
 					_databasesLoaded = true;
-					Databases = new OlapElementCollection<IDatabase>( observableCollection );
+					Databases = new OlapElementCollection<IDatabase>( databases );
 					Database = Databases[ 0 ];
 					// Only reached if the first database was rejected, e.g. while changes are
 					// suppressed; then the same setter guard applies to the lookup by name.
@@ -289,23 +286,23 @@ namespace Insurer.Analytics.DataProvider.DataProvider
 					string memberValue = match.Value;
 					// Strips the braced part so the bare hierarchy name can be matched against the
 					// cube; names not in the cube are skipped.
-					Match memberMatch = Regex.Match( memberValue, "(\\[.+?\\][\\.]?)+" );
+					Match hierarchyMatch = Regex.Match( memberValue, "(\\[.+?\\][\\.]?)+" );
 					IHierarchy hierarchy = Cube.Dimensions
                         .SelectMany( d => d.Hierarchies )
-                        .Where( h => h.UniqueName == memberMatch.Value )
+                        .Where( h => h.UniqueName == hierarchyMatch.Value )
                         .FirstOrDefault();
 					if ( hierarchy != null )
 					{
-						Match countMatch = Regex.Match( memberValue, "(\\{.+?\\})" );
+						Match memberListMatch = Regex.Match( memberValue, "(\\{.+?\\})" );
 						FilterViewModelBase filterViewModel = new FilterViewModelBase( DataProvider, Cube, hierarchy, ParentInFront );
                         HasInitializationData = true;
 						// With a member list, each listed member is loaded and its chain resolved
 						// through ResolveMembersChain; without one, all top-level members are
 						// loaded.
-						if ( !string.IsNullOrEmpty( countMatch.Value ) )
+						if ( !string.IsNullOrEmpty( memberListMatch.Value ) )
 						{
 						    hierarchiesCollection.Add( filterViewModel );
-							foreach ( Match member in Regex.Matches( countMatch.Value, "(\\[.+?\\][\\.]?[&]?)+" ) )
+							foreach ( Match member in Regex.Matches( memberListMatch.Value, "(\\[.+?\\][\\.]?[&]?)+" ) )
 							{
 								DataProvider.LoadMembers( Cube, filterViewModel, member.Value, MemberTreeOperation.Children, ResolveMembersChain );
 							}
@@ -426,7 +423,7 @@ namespace Insurer.Analytics.DataProvider.DataProvider
 				{
 					if ( parentFilterMember != null && parentFilterMember.IsSelected == false )
 					{
-						// if currentFilterMember.IsSelected == false - it is a 'deadend' member, we should stop at in.
+						// if parentFilterMember.IsSelected == false - it is a 'deadend' member, we should stop at in.
 						// for example if rootMember.IsSelected == false (It is neither set nor deselected, but some of members of the hierarchy should be selected),
 						// then filterViewModel.FilterMembers will be an empty collection - no selected members were found in the hierarchy.
 						// It's a shortcut for bunch of some 'deadend' members (for example lowest tier of time dimension - 'day')
@@ -443,16 +440,16 @@ namespace Insurer.Analytics.DataProvider.DataProvider
 
 		private void UnsubscribeLoadMembersNotifications( IFilterViewModel filterViewModel, PrefilteredMemberInfo rootMember )
 		{
-			List<PrefilteredMemberInfo> prefilteredMemberInfo;
-			if ( _filterViewModelPreFilteredMembers.TryGetValue( filterViewModel, out prefilteredMemberInfo ) )
+			List<PrefilteredMemberInfo> prefilteredMembers;
+			if ( _filterViewModelPreFilteredMembers.TryGetValue( filterViewModel, out prefilteredMembers ) )
 			{
 				// Chains are stored by their root, so the walk goes up before removing.
 				while ( rootMember.Parent != null )
 				{
 					rootMember = rootMember.Parent;
 				}
-				prefilteredMemberInfo.Remove( rootMember );
-				if ( prefilteredMemberInfo.Count == 0 )
+				prefilteredMembers.Remove( rootMember );
+				if ( prefilteredMembers.Count == 0 )
 				{
 					filterViewModel.DataProvider.LoadMembersCompleted -= FilterViewModelLoadMembersCompleted;
 					_filterViewModelPreFilteredMembers.Remove( filterViewModel );
@@ -503,8 +500,7 @@ namespace Insurer.Analytics.DataProvider.DataProvider
 			};
 			// The build's fields are shared with the next build, so a reply that comes once this
 			// build is cancelled or over is dropped.
-			analyticsCommand.ExecuteCommandCompleted = (EventHandler<ExecuteCommandCompletedEventArgs>)Delegate.Combine( analyticsCommand.ExecuteCommandCompleted,
-			                                                                                                             new EventHandler<ExecuteCommandCompletedEventArgs>( ( sender, args ) => { if ( backgroundWorker.IsBusy && !backgroundWorker.CancellationPending ) AnalyticsCommandExecuteCommandCompleted( sender, args ); } ) );
+			analyticsCommand.ExecuteCommandCompleted += ( sender, args ) => { if ( backgroundWorker.IsBusy && !backgroundWorker.CancellationPending ) AnalyticsCommandExecuteCommandCompleted( sender, args ); };
 			analyticsCommand.ExecuteCommandAsync( CurrentQuery );
 			while ( _buildDataWorking )
 			{
