@@ -90,15 +90,15 @@ namespace Infragistics.Controls.Lists.Primitives
 
         private static void OnPositionChanged(DependencyObject target, DependencyPropertyChangedEventArgs e)
         {
-            var rV = target as RectangleAnimation;
-            if (rV == null)
+            var animation = target as RectangleAnimation;
+            if (animation == null)
                 return;
 
             // The backing _rect is updated before notifying, so OnAnimatedPropertyChanged arranges
             // with the new position.
-            rV._rect.X = ((Point)e.NewValue).X;
-            rV._rect.Y = ((Point)e.NewValue).Y;
-            rV.OnAnimatedPropertyChanged(e);
+            animation._rect.X = ((Point)e.NewValue).X;
+            animation._rect.Y = ((Point)e.NewValue).Y;
+            animation.OnAnimatedPropertyChanged(e);
         }
 
         /// <summary>
@@ -131,14 +131,14 @@ namespace Infragistics.Controls.Lists.Primitives
 
         private static void OnWidthChanged(DependencyObject target, DependencyPropertyChangedEventArgs e)
         {
-            var rV = target as RectangleAnimation;
-            if (rV == null)
+            var animation = target as RectangleAnimation;
+            if (animation == null)
                 return;
 
             // Easing functions can overshoot below zero, so the stored width is clamped at 0 while
             // the property itself may hold a negative value.
-            rV._rect.Width = Math.Max((double)e.NewValue, 0);
-            rV.OnAnimatedPropertyChanged(e);
+            animation._rect.Width = Math.Max((double)e.NewValue, 0);
+            animation.OnAnimatedPropertyChanged(e);
         }
 
         /// <summary>
@@ -171,13 +171,13 @@ namespace Infragistics.Controls.Lists.Primitives
 
         private static void OnHeightChanged(DependencyObject target, DependencyPropertyChangedEventArgs e)
         {
-            var rV = target as RectangleAnimation;
-            if (rV == null)
+            var animation = target as RectangleAnimation;
+            if (animation == null)
                 return;
 
             // The stored height is clamped at 0 in the same way as the width.
-            rV._rect.Height = Math.Max((double)e.NewValue, 0);
-            rV.OnAnimatedPropertyChanged(e);
+            animation._rect.Height = Math.Max((double)e.NewValue, 0);
+            animation.OnAnimatedPropertyChanged(e);
         }
 
         /// <summary>
@@ -227,7 +227,7 @@ namespace Infragistics.Controls.Lists.Primitives
 
         #region FinalRect
 
-        private Rect _to;
+        private Rect _finalRect;
 
         /// <summary>
         /// Gets the final rect that will be assigned to the element at the end of the animation.
@@ -236,11 +236,11 @@ namespace Infragistics.Controls.Lists.Primitives
         {
             get
             {
-                return _to;
+                return _finalRect;
             }
             private set
             {
-                _to = value;
+                _finalRect = value;
             }
         }
 
@@ -407,14 +407,14 @@ namespace Infragistics.Controls.Lists.Primitives
                 // directions.
                 if (size.Width > 0.0 && this._animatedPanel.DesiredSize.Height > 0.0)
                 {
-                    var te = this.TargetElement as TilePane;
+                    var tile = this.TargetElement as TilePane;
 
                     // Only every other tick, when the count is odd, invalidates the tile's
                     // arrange, halving that work. The element is still placed at CurrentRect on
                     // every tick that passes the filter.
-                    if (te != null && !te.IsEmptyTile && this._animatedPropertyChangedCount % 2 == 1)
+                    if (tile != null && !tile.IsEmptyTile && this._animatedPropertyChangedCount % 2 == 1)
                     {
-                        te.InvalidateArrange();
+                        tile.InvalidateArrange();
                     }
 
                     AnimatedPanel.ElementArrange(this.TargetElement, this.CurrentRect);
@@ -479,7 +479,7 @@ namespace Infragistics.Controls.Lists.Primitives
             Storyboard.Stop();
 
             // The next animation's initial rect becomes this one's final rect.
-            this._initialRect = this._to;
+            this._initialRect = this._finalRect;
 
             // measure before arranging so that the spacing takes effect right away
             TargetElement.InvalidateMeasure();
@@ -487,7 +487,7 @@ namespace Infragistics.Controls.Lists.Primitives
             // its end rect.
             TargetElement.Measure(new Size(this.FinalRect.Width, this.FinalRect.Height));
             AnimatedPanel.ElementArrange(this.TargetElement, this.FinalRect);
-            CurrentRect = _to;
+            CurrentRect = _finalRect;
 
             // The z-order is reset to 0 once the tile has arrived.
             Canvas.SetZIndex(this.TargetElement, 0);
@@ -524,16 +524,15 @@ namespace Infragistics.Controls.Lists.Primitives
 
         private static double MaxDelta(double d1, double d2)
         {
-            double delta = d1 - d2;
-            return Math.Abs(delta);
+            return Math.Abs(d1 - d2);
         }
 
         private static double MaxDelta(Point p1, Point p2)
         {
-            double heightDelta = p1.X - p2.X;
-            double widthDelta = p1.Y - p2.Y;
+            double xDelta = p1.X - p2.X;
+            double yDelta = p1.Y - p2.Y;
 
-            return Math.Max(Math.Abs(heightDelta), Math.Abs(widthDelta));
+            return Math.Max(Math.Abs(xDelta), Math.Abs(yDelta));
         }
 
         #endregion //MaxChange
