@@ -295,9 +295,9 @@ namespace Infragistics.Controls.Lists.Primitives
 
             _positionAnimation.From = new Point(from.X, from.Y);
             _positionAnimation.To = new Point(to.X, to.Y);
-            // These durations are copied from the storyboard before line 308 reassigns it, so each
-            // child gets the duration from the previous run. The storyboard's own duration still
-            // bounds the run.
+            // These durations are copied from the storyboard before its duration is reassigned
+            // below, so each child gets the duration from the previous run. The storyboard's own
+            // duration still bounds the run.
             _positionAnimation.Duration = Storyboard.Duration;
 
             _widthAnimation.From = from.Width;
