@@ -75,7 +75,7 @@ namespace Infragistics.Controls.Lists
                     "AnimationDuration",
                     typeof(Duration),
                     typeof(TilePanelSettings),
-                    new PropertyMetadata(new Duration(TimeSpan.FromMilliseconds(600)), OnAnimationDurationChanged)
+                    new PropertyMetadata(new Duration(TimeSpan.FromMilliseconds(AnimatedPanel.DefaultDuration)), OnAnimationDurationChanged)
         );
 
         /// <summary>

@@ -318,9 +318,9 @@ namespace Infragistics.Controls.Lists.Primitives
             Storyboard.Children.Add(_widthAnimation);
             Storyboard.Children.Add(_heightAnimation);
 
-            _positionAnimation.SpeedRatio = 1;
-            _widthAnimation.SpeedRatio = 1;
-            _heightAnimation.SpeedRatio = 1;
+            _positionAnimation.SpeedRatio = AnimatedPanel.DefaultSpeed;
+            _widthAnimation.SpeedRatio = AnimatedPanel.DefaultSpeed;
+            _heightAnimation.SpeedRatio = AnimatedPanel.DefaultSpeed;
 
             // With equal rectangles the storyboard is prepared but never started. IsAnimating
             // stays false and no events are raised.
