@@ -1617,12 +1617,11 @@ namespace Infragistics.Controls.Lists.Primitives
 			}
 
 			// Both size pairs start at 10 so an empty or zero-size group still gets a non-zero
-			// cell. maxWidth and maxHeight collect the largest minimized tile; minWidth and
-			// minHeight collect the largest maximized tile.
-			double maxWidth = 10;
-			double maxHeight = 10;
-			double minWidth = 10;
-			double minHeight = 10;
+			// cell. Each pair collects the largest desired size of its group.
+			double minimizedWidth = 10;
+			double minimizedHeight = 10;
+			double maximizedWidth = 10;
+			double maximizedHeight = 10;
 
 			int count = ChildrenCount;
 			for (int i = 0; i < count; i++)
@@ -1633,39 +1632,39 @@ namespace Infragistics.Controls.Lists.Primitives
 				{
 					element.Measure(sizeMin);
 
-					var esw = element.DesiredSize.Width;
-					if (maxWidth < esw)
-						maxWidth = esw;
+					var desiredWidth = element.DesiredSize.Width;
+					if (minimizedWidth < desiredWidth)
+						minimizedWidth = desiredWidth;
 
-					var esh = element.DesiredSize.Height;
-					if (maxHeight < esh)
-						maxHeight = esh;
+					var desiredHeight = element.DesiredSize.Height;
+					if (minimizedHeight < desiredHeight)
+						minimizedHeight = desiredHeight;
 				}
 				else
 				{
 					element.Measure(sizeMax);
 
-					var esw = element.DesiredSize.Width;
-					if (minWidth < esw)
-						minWidth = esw;
+					var desiredWidth = element.DesiredSize.Width;
+					if (maximizedWidth < desiredWidth)
+						maximizedWidth = desiredWidth;
 
-					double esh = element.DesiredSize.Height;
-					if (minHeight < esh)
-						minHeight = esh;
+					double desiredHeight = element.DesiredSize.Height;
+					if (maximizedHeight < desiredHeight)
+						maximizedHeight = desiredHeight;
 				}
 			}
 
 			// An absolute strip height overrides the measured minimized height.
 			if (MinimizedStripHeight > 1)
-				maxHeight = MinimizedStripHeight;
+				minimizedHeight = MinimizedStripHeight;
 
 			if (IsMinimizedAreaHorizontal())
 			{
-				_minimizedCellSize = new Size(maxWidth, sizeMin.Height);
+				_minimizedCellSize = new Size(minimizedWidth, sizeMin.Height);
 			}
 			else if (IsMinimizedAreaVertical())
 			{
-				_minimizedCellSize = new Size(sizeMin.Width, maxHeight);
+				_minimizedCellSize = new Size(sizeMin.Width, minimizedHeight);
 			}
 
 			// With unlimited width, the width is built from the content. Example: a maximized
@@ -1676,18 +1675,16 @@ namespace Infragistics.Controls.Lists.Primitives
 				if (IsMinimizedAreaHorizontal())
 				{
 					availableSize.Width = MinimizedTilePaneSizing
-						? minWidth * _maximizedTiles.Count
-						: System.Math.Max(minWidth * _maximizedTiles.Count, maxWidth * _minimizedTiles.Count);
+						? maximizedWidth * _maximizedTiles.Count
+						: System.Math.Max(maximizedWidth * _maximizedTiles.Count, minimizedWidth * _minimizedTiles.Count);
 				}
 				else if (!double.IsNaN(MinimizedStripWidth))
 				{
-					double maxedSize = minWidth;
 					if (MinimizedStripWidth > 1)
-						availableSize.Width = maxedSize + MinimizedStripWidth;
+						availableSize.Width = maximizedWidth + MinimizedStripWidth;
 					else
 					{
-						double final = maxedSize / (1 - MinimizedStripWidth);
-						availableSize.Width = final;
+						availableSize.Width = maximizedWidth / (1 - MinimizedStripWidth);
 					}
 				}
 				else //if both size are NaN
@@ -1695,7 +1692,7 @@ namespace Infragistics.Controls.Lists.Primitives
 					availableSize.Width = _maximizedDesiredSize.Width + _minimizedDesiredSize.Width;
 				}
 
-				_minimizedCellSize = new Size(maxWidth, maxHeight);
+				_minimizedCellSize = new Size(minimizedWidth, minimizedHeight);
 			}
 
 			// Same derivation for unlimited height, with the roles of the two strip axes swapped.
@@ -1704,20 +1701,18 @@ namespace Infragistics.Controls.Lists.Primitives
 				if (IsMinimizedAreaVertical())
 				{
 					availableSize.Height = MinimizedTilePaneSizing
-						? minHeight * _maximizedTiles.Count
-						: System.Math.Max(minHeight * _maximizedTiles.Count, maxHeight * _minimizedTiles.Count);
+						? maximizedHeight * _maximizedTiles.Count
+						: System.Math.Max(maximizedHeight * _maximizedTiles.Count, minimizedHeight * _minimizedTiles.Count);
 				}
 				else
 				{
 					if (!double.IsNaN(MinimizedStripHeight))
 					{
-						double maxedSizeInner = minHeight;
 						if (MinimizedStripHeight > 1)
-							availableSize.Height = maxedSizeInner + MinimizedStripHeight;
+							availableSize.Height = maximizedHeight + MinimizedStripHeight;
 						else
 						{
-							double final = maxedSizeInner / (1 - MinimizedStripHeight);
-							availableSize.Height = final;
+							availableSize.Height = maximizedHeight / (1 - MinimizedStripHeight);
 						}
 					}
 					else
@@ -1726,7 +1721,7 @@ namespace Infragistics.Controls.Lists.Primitives
 					}
 				}
 
-				_minimizedCellSize = new Size(maxWidth, maxHeight);
+				_minimizedCellSize = new Size(minimizedWidth, minimizedHeight);
 			}
 
 			return availableSize;
@@ -1750,13 +1745,13 @@ namespace Infragistics.Controls.Lists.Primitives
 				if (currentTileState == tileState)
 				{
 					element.Measure(tileSize);
-					var esw = element.DesiredSize.Width;
-					if (width < esw)
-						width = esw;
+					var desiredWidth = element.DesiredSize.Width;
+					if (width < desiredWidth)
+						width = desiredWidth;
 
-					var esh = element.DesiredSize.Height;
-					if (height < esh)
-						height = esh;
+					var desiredHeight = element.DesiredSize.Height;
+					if (height < desiredHeight)
+						height = desiredHeight;
 				}
 			}
 
