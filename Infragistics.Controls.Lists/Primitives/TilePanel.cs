@@ -1353,12 +1353,10 @@ namespace Infragistics.Controls.Lists.Primitives
 			int maxCol = ColumnsResolved - 1;
 			int maxRow = RowsResolved - 1;
 
-			// lastY is the width of a full row and lastYCount the width of the last row. lastX and
-			// lastXCount are the matching heights for columns.
-			double lastY = ColumnsResolved * size.Width;
-			double lastX = RowsResolved * size.Height;
-			double lastYCount = lastCol * size.Width;
-			double lastXCount = lastRow * size.Height;
+			double fullRowWidth = ColumnsResolved * size.Width;
+			double fullColumnHeight = RowsResolved * size.Height;
+			double lastRowWidth = lastCol * size.Width;
+			double lastColumnHeight = lastRow * size.Height;
 
 			for (int i = 0; i < count; i++)
 			{
@@ -1373,16 +1371,16 @@ namespace Infragistics.Controls.Lists.Primitives
 				if (StripHorizontalAlignment == StripHorizontalAlignment.Right)
 				{
 					if (row == maxRow && TilePaneOrdering == Orientation.Vertical)
-						offsetX = finalSize.Width - lastYCount;
+						offsetX = finalSize.Width - lastRowWidth;
 					else
-						offsetX = finalSize.Width - lastY;
+						offsetX = finalSize.Width - fullRowWidth;
 				}
 				else if (StripHorizontalAlignment == StripHorizontalAlignment.Center)
 				{
 					if (row == maxRow && TilePaneOrdering == Orientation.Vertical)
-						offsetX = finalSize.Width - lastYCount;
+						offsetX = finalSize.Width - lastRowWidth;
 					else
-						offsetX = finalSize.Width - lastY;
+						offsetX = finalSize.Width - fullRowWidth;
 
 					offsetX /= 2;
 				}
@@ -1392,17 +1390,17 @@ namespace Infragistics.Controls.Lists.Primitives
 				if (StripVerticalAlignment == StripVerticalAlignment.Bottom)
 				{
 					if (col == maxCol && TilePaneOrdering == Orientation.Horizontal)
-						offsetY = finalSize.Height - lastXCount;
+						offsetY = finalSize.Height - lastColumnHeight;
 					else
-						offsetY = finalSize.Height - lastX;
+						offsetY = finalSize.Height - fullColumnHeight;
 				}
 				else if (StripVerticalAlignment == StripVerticalAlignment.Center)
 				{
 
 					if (col == maxCol && TilePaneOrdering == Orientation.Horizontal)
-						offsetY = finalSize.Height - lastXCount;
+						offsetY = finalSize.Height - lastColumnHeight;
 					else
-						offsetY = finalSize.Height - lastX;
+						offsetY = finalSize.Height - fullColumnHeight;
 
 					offsetY /= 2;
 				}
