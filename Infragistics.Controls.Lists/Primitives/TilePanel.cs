@@ -1226,10 +1226,8 @@ namespace Infragistics.Controls.Lists.Primitives
 				int indexReplaced = GetIndexOfChild(tilePane);
 				GetRowColFromIndex(indexDragged, out rowDragged, out colDragged, false);
 				GetRowColFromIndex(indexReplaced, out rowReplaced, out colReplaced, false);
-				// The name says rows, but the value is the number of visible tiles, and every
-				// shifted index must stay below it.
-				int rowsCount = ChildrenCount;
-				int delta = colReplaced - colDragged;
+				int tilesCount = ChildrenCount;
+				int colsDelta = colReplaced - colDragged;
 				int rowsDelta = rowReplaced - rowDragged;
 
 				bool hasPlaces = false;
@@ -1237,15 +1235,15 @@ namespace Infragistics.Controls.Lists.Primitives
 				{
 					// A slide is offered only if every index it touches stays inside the tiles.
 					// Otherwise no drop indicator is shown.
-					hasPlaces = (indexDragged < rowsCount)
-						&& (indexDragged + rowsDelta * ColumnsResolved) < rowsCount &&
-						(indexDragged + delta) < rowsCount;
+					hasPlaces = (indexDragged < tilesCount)
+						&& (indexDragged + rowsDelta * ColumnsResolved) < tilesCount &&
+						(indexDragged + colsDelta) < tilesCount;
 				}
 				else
 				{
-					hasPlaces = (indexDragged < rowsCount)
-						&& (indexDragged + delta * RowsResolved) < rowsCount &&
-						(indexDragged + rowsDelta) < rowsCount;
+					hasPlaces = (indexDragged < tilesCount)
+						&& (indexDragged + colsDelta * RowsResolved) < tilesCount &&
+						(indexDragged + rowsDelta) < tilesCount;
 				}
 
 				if (!hasPlaces) return DropIndicatorPosition.None;
