@@ -109,15 +109,15 @@ namespace Infragistics.Controls.Lists.Primitives
 				{
 					if (TilePaneSizing != TilePaneSizing.None)
 					{
-						Size ns = availableSize;
-						if ((TilePaneSizing & TilePaneSizing.Width) != 0) ns.Width /= ColumnsResolved;
-						if ((TilePaneSizing & TilePaneSizing.Height) != 0) ns.Height /= RowsResolved;
+						Size tileSize = availableSize;
+						if ((TilePaneSizing & TilePaneSizing.Width) != 0) tileSize.Width /= ColumnsResolved;
+						if ((TilePaneSizing & TilePaneSizing.Height) != 0) tileSize.Height /= RowsResolved;
 
 						// We should round the size value down so we get whole numbers.
-						ns.Width = System.Math.Floor(ns.Width);
-						ns.Height = System.Math.Floor(ns.Height);
+						tileSize.Width = System.Math.Floor(tileSize.Width);
+						tileSize.Height = System.Math.Floor(tileSize.Height);
 
-						_cellDesiredSize = MeasureTiles(ns, TileState.Normal);
+						_cellDesiredSize = MeasureTiles(tileSize, TileState.Normal);
 						resultSize = CalculateTiledSize(_cellDesiredSize, availableSize);
 					}
 				}
@@ -1033,8 +1033,7 @@ namespace Infragistics.Controls.Lists.Primitives
 			// set back to 0. That calls this handler again only if the value actually changes.
 			if (_visibleMinimizedTilesCount >= _minimizedTiles.Count || newValue < 0)
 			{
-				oldValue = 0;
-				MinimizedTilesScrollOffset = oldValue;
+				MinimizedTilesScrollOffset = 0;
 				return;
 			}
 
@@ -1984,9 +1983,7 @@ namespace Infragistics.Controls.Lists.Primitives
 		{
 			// Returns -1 for children that are not in Children or are collapsed.
 			int indexRaw = Children.IndexOf(element);
-			int index = _children.IndexOf(indexRaw);
-
-			return index;
+			return _children.IndexOf(indexRaw);
 		}
 
 		#endregion //GetIndexOfChild
@@ -2259,17 +2256,15 @@ namespace Infragistics.Controls.Lists.Primitives
 		private bool CanSlideColumn(int startIndex, int startRow, int endRow)
 		{
 			int step = GetStepByRows(startRow, endRow);
-			int colsRatio = Math.Abs(endRow - startRow);
-			int result = startIndex + colsRatio * step;
-			return CheckShiftBounds(startIndex, result);
+			int rowsRatio = Math.Abs(endRow - startRow);
+			return CheckShiftBounds(startIndex, startIndex + rowsRatio * step);
 		}
 
 		private bool CanSlideRow(int startIndex, int startCol, int endCol)
 		{
 			int step = GetStepByColumns(startCol, endCol);
-			int rowsRatio = Math.Abs(endCol - startCol);
-			int result = startIndex + rowsRatio * step;
-			return CheckShiftBounds(startIndex, result);
+			int colsRatio = Math.Abs(endCol - startCol);
+			return CheckShiftBounds(startIndex, startIndex + colsRatio * step);
 
 		}
 
