@@ -2062,7 +2062,7 @@ namespace Infragistics.Controls.Lists.Primitives
 				{
 					if (child != dragElement)
 					{
-						Rect bounds = VisualTreeHelper_GetDescendantBounds(child);
+						Rect bounds = GetBoundsInPanel(child);
 						// The quick bounds test uses the transformed box. The transform offset is
 						// then checked again against RenderSize, and a mismatch means no target at
 						// all rather than trying further children.
@@ -2095,8 +2095,8 @@ namespace Infragistics.Controls.Lists.Primitives
 		} 
 		#endregion //FindOverlapingElementIndex
 
-		#region VisualTreeHelper_GetDescendantBounds
-		private Rect VisualTreeHelper_GetDescendantBounds(UIElement element)
+		#region GetBoundsInPanel
+		private Rect GetBoundsInPanel(UIElement element)
 		{
 			GeneralTransform transform = element.TransformToVisual(this);
 			Rect bounds = new Rect(new Point(), element.RenderSize);
@@ -2105,7 +2105,7 @@ namespace Infragistics.Controls.Lists.Primitives
 
 			return bounds;
 		}
-		#endregion VisualTreeHelper_GetDescendantBounds
+		#endregion GetBoundsInPanel
 
 		#region Swap
 		private bool Swap(int firstIndex, int secondIndex)
