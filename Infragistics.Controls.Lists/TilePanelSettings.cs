@@ -276,10 +276,10 @@ namespace Infragistics.Controls.Lists
                 tileView.ApplySettings();
 
                 // additional updates
-                var tp = tileView.TilePanel;
+                var panel = tileView.TilePanel;
                 // ApplySettings runs even when the view has no TilePanel. Only the panel-level
                 // resets below need one.
-                if (tp != null)
+                if (panel != null)
                 {
                     // Reset animations
                     if (name.Contains("Animation"))
@@ -287,10 +287,10 @@ namespace Infragistics.Controls.Lists
                         // This is a substring match, so AllowAnimation and AnimationDuration land
                         // here, but EasingFunction and TilePaneTransition do not. Renaming a
                         // property changes whether it reaches this branch.
-                        tp.ClearAnimations();
+                        panel.ClearAnimations();
                         // Clearing is followed by a fresh arrange pass, so the panel lays out
                         // again with the changed animation settings.
-                        tp.InvalidateArrange();
+                        panel.InvalidateArrange();
                     }
 
                     // This is an exact string match, and it must equal the name passed by
@@ -300,7 +300,7 @@ namespace Infragistics.Controls.Lists
                         // Reads the panel's own ordering after ApplySettings has run. Horizontal
                         // takes ColumnsInPage as the strip size, and any other orientation takes
                         // RowsInPage.
-                        tp.StripSize = tp.TilePaneOrdering == Orientation.Horizontal ? tileView.ColumnsInPage : tileView.RowsInPage;
+                        panel.StripSize = panel.TilePaneOrdering == Orientation.Horizontal ? tileView.ColumnsInPage : tileView.RowsInPage;
                     }
                 }
             }

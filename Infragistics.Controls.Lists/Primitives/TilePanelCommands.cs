@@ -40,10 +40,10 @@ namespace Infragistics.Controls.Lists.Primitives
         /// <returns></returns>
         public override bool CanExecute(object parameter)
         {
-            var tp = parameter as Infragistics.Controls.Lists.Primitives.TilePanel;
+            var tilePanel = parameter as Infragistics.Controls.Lists.Primitives.TilePanel;
             // A parameter that is not a panel, including null, defers to the base query.
-            return tp != null 
-                ? this.CanExecuteCommand(tp) 
+            return tilePanel != null 
+                ? this.CanExecuteCommand(tilePanel) 
                 : base.CanExecute(parameter);
         }
 
@@ -53,10 +53,10 @@ namespace Infragistics.Controls.Lists.Primitives
         /// <param name="parameter"></param>
         public override void Execute(object parameter)
         {
-            var tp = parameter as Infragistics.Controls.Lists.Primitives.TilePanel;
-            if (tp != null)
+            var tilePanel = parameter as Infragistics.Controls.Lists.Primitives.TilePanel;
+            if (tilePanel != null)
             {
-                this.ExecuteCommand(tp);
+                this.ExecuteCommand(tilePanel);
                 // Handled is set only when a panel was passed. base.Execute runs in both cases.
                 this.CommandSource.Handled = true;
             }
