@@ -254,28 +254,28 @@ namespace Infragistics.Controls.Lists.Primitives
             // between the read and the CompareExchange.
             add 
             {
-                EventHandler<EventArgs> handler2;
-                EventHandler<EventArgs> animationStartedEventHandler = this._animationStartedEventHandler;
+                EventHandler<EventArgs> expected;
+                EventHandler<EventArgs> current = this._animationStartedEventHandler;
                 do
                 {
-                    handler2 = animationStartedEventHandler;
-                    EventHandler<EventArgs> handler3 = (EventHandler<EventArgs>) Delegate.Combine(handler2, value);
-                    animationStartedEventHandler = System.Threading.Interlocked.CompareExchange<EventHandler<EventArgs>>(ref this._animationStartedEventHandler, handler3, handler2);
+                    expected = current;
+                    EventHandler<EventArgs> updated = (EventHandler<EventArgs>) Delegate.Combine(expected, value);
+                    current = System.Threading.Interlocked.CompareExchange<EventHandler<EventArgs>>(ref this._animationStartedEventHandler, updated, expected);
                 }
-                while (animationStartedEventHandler != handler2);
+                while (current != expected);
             }
             // Same retry loop as add, using Delegate.Remove.
             remove 
             {
-                EventHandler<EventArgs> handler2;
-                EventHandler<EventArgs> animationStartedEventHandler = this._animationStartedEventHandler;
+                EventHandler<EventArgs> expected;
+                EventHandler<EventArgs> current = this._animationStartedEventHandler;
                 do
                 {
-                    handler2 = animationStartedEventHandler;
-                    EventHandler<EventArgs> handler3 = (EventHandler<EventArgs>) Delegate.Remove(handler2, value);
-                    animationStartedEventHandler = System.Threading.Interlocked.CompareExchange<EventHandler<EventArgs>>(ref this._animationStartedEventHandler, handler3, handler2);
+                    expected = current;
+                    EventHandler<EventArgs> updated = (EventHandler<EventArgs>) Delegate.Remove(expected, value);
+                    current = System.Threading.Interlocked.CompareExchange<EventHandler<EventArgs>>(ref this._animationStartedEventHandler, updated, expected);
                 }
-                while (animationStartedEventHandler != handler2);
+                while (current != expected);
             }
         }
         /// <summary>
@@ -312,27 +312,27 @@ namespace Infragistics.Controls.Lists.Primitives
         {
             add
             {
-                EventHandler<EventArgs> handler2;
-                EventHandler<EventArgs> animationCompletedEventHandler = this._animationCompletedEventHandler;
+                EventHandler<EventArgs> expected;
+                EventHandler<EventArgs> current = this._animationCompletedEventHandler;
                 do
                 {
-                    handler2 = animationCompletedEventHandler;
-                    EventHandler<EventArgs> handler3 = (EventHandler<EventArgs>)Delegate.Combine(handler2, value);
-                    animationCompletedEventHandler = System.Threading.Interlocked.CompareExchange<EventHandler<EventArgs>>(ref this._animationCompletedEventHandler, handler3, handler2);
+                    expected = current;
+                    EventHandler<EventArgs> updated = (EventHandler<EventArgs>)Delegate.Combine(expected, value);
+                    current = System.Threading.Interlocked.CompareExchange<EventHandler<EventArgs>>(ref this._animationCompletedEventHandler, updated, expected);
                 }
-                while (animationCompletedEventHandler != handler2);
+                while (current != expected);
             }
             remove
             {
-                EventHandler<EventArgs> handler2;
-                EventHandler<EventArgs> animationCompletedEventHandler = this._animationCompletedEventHandler;
+                EventHandler<EventArgs> expected;
+                EventHandler<EventArgs> current = this._animationCompletedEventHandler;
                 do
                 {
-                    handler2 = animationCompletedEventHandler;
-                    EventHandler<EventArgs> handler3 = (EventHandler<EventArgs>)Delegate.Remove(handler2, value);
-                    animationCompletedEventHandler = System.Threading.Interlocked.CompareExchange<EventHandler<EventArgs>>(ref this._animationCompletedEventHandler, handler3, handler2);
+                    expected = current;
+                    EventHandler<EventArgs> updated = (EventHandler<EventArgs>)Delegate.Remove(expected, value);
+                    current = System.Threading.Interlocked.CompareExchange<EventHandler<EventArgs>>(ref this._animationCompletedEventHandler, updated, expected);
                 }
-                while (animationCompletedEventHandler != handler2);
+                while (current != expected);
             }
         }
         /// <summary>
