@@ -410,7 +410,7 @@ namespace Infragistics.Controls.Lists.Primitives
                     int index = this.Children.IndexOf(element);
                     if (index >= 0)
                     {
-                        return this.Children[index] as UIElement ;
+                        return this.Children[index] ;
                     }
                 }
                 parent = VisualTreeHelper.GetParent(parent);
