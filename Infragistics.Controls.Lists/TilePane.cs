@@ -238,10 +238,9 @@ namespace Infragistics.Controls.Lists
 						// indicator reports zero size.
 						dropIndicator.UpdateLayout();
 						VisualStateManager.GoToState(dropIndicator, "Vertical", false);
-						Thickness margin = this.Margin;
 						// The indicator is centred on the outer edge of the margin; with a left
 						// margin of 5 and an indicator 10 wide, X is -5 - 5 = -10.
-						left = -margin.Left - (dropIndicator.ActualWidth / 2);
+						left = -this.Margin.Left - (dropIndicator.ActualWidth / 2);
 						break;
 					case DropIndicatorPosition.SlideRight:
 						dropIndicator.Visibility = Visibility.Visible;
@@ -255,8 +254,7 @@ namespace Infragistics.Controls.Lists
 						dropIndicator.Visibility = Visibility.Visible;
 						dropIndicator.UpdateLayout();
 						VisualStateManager.GoToState(dropIndicator, "Horizontal", true);
-						Thickness margin2 = this.Margin;
-						top = -margin2.Top - (dropIndicator.ActualHeight / 2);
+						top = -this.Margin.Top - (dropIndicator.ActualHeight / 2);
 						break;
 					case DropIndicatorPosition.SlideBottom:
 						dropIndicator.Visibility = Visibility.Visible;
@@ -300,10 +298,7 @@ namespace Infragistics.Controls.Lists
 				this.HideDropIndicator();
 			}
 
-			bool result = VisualStateManager.GoToState(this, stateName, true);
-
-
-			return result;
+			return VisualStateManager.GoToState(this, stateName, true);
 		}
 
 		/// <summary>
