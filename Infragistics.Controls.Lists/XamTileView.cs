@@ -412,12 +412,10 @@ namespace Infragistics.Controls.Lists
         /// </summary>
         private void OnItemsSourceChanged(IEnumerable oldItems, IEnumerable newItems)
         {
-            string msg;
             if (this._throwCannotSetItemsSource)
             {
                 this._throwCannotSetItemsSource = false;
-                msg = GetString("LE_CannotSetGroupSource");
-                throw new InvalidOperationException(msg);
+                throw new InvalidOperationException(GetString("LE_CannotSetGroupSource"));
             }
 
             if (oldItems == null && this.Items.Count > 0) // cannot set items source because the Items container is not empty
@@ -826,8 +824,7 @@ namespace Infragistics.Controls.Lists
             {
                 lastItemIndex = 0;
             }
-            int newStartIndex = this.EnsureTileStartIndex(Math.Min(startIndex, lastItemIndex), false);
-            this.TileStartIndex = newStartIndex;
+            this.TileStartIndex = this.EnsureTileStartIndex(Math.Min(startIndex, lastItemIndex), false);
         }
 
         /// <summary>
@@ -855,8 +852,7 @@ namespace Infragistics.Controls.Lists
             {
                 startIndex = 0;
             }
-            int newStartIndex = this.EnsureTileStartIndex(startIndex, false);
-            this.TileStartIndex = newStartIndex;
+            this.TileStartIndex = this.EnsureTileStartIndex(startIndex, false);
         }
 
         #endregion
@@ -1135,8 +1131,7 @@ namespace Infragistics.Controls.Lists
                 UIElement uiElem = item as UIElement;
                 if (uiElem != null)
                 {
-                    Binding bind;
-                    bind = new Binding()
+                    Binding bind = new Binding()
                     {
                         Source = uiElem
                     };
@@ -1366,11 +1361,11 @@ namespace Infragistics.Controls.Lists
         /// Visibility, plus the view's style and templates. The foreach cast assumes Items only
         /// ever holds TilePanes.
         /// </summary>
-        private void UpdateNewItems(IList iList)
+        private void UpdateNewItems(IList newItems)
         {
-            if (iList != null)
+            if (newItems != null)
             {
-                foreach (TilePane tile in iList)
+                foreach (TilePane tile in newItems)
                 {
                     Binding bind = new Binding()
                     {
