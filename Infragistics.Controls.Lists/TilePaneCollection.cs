@@ -107,10 +107,10 @@ namespace Infragistics.Controls.Lists
 		protected override void ClearItems()
 		{
 			this.CheckIsUsingItemsSource();
-			foreach (TilePane g in this.Items)
+			foreach (TilePane item in this.Items)
 			{
-				this.RemoveKey(g);
-				g.PropertyChanged -= new PropertyChangedEventHandler(Item_PropertyChanged);
+				this.RemoveKey(item);
+				item.PropertyChanged -= new PropertyChangedEventHandler(Item_PropertyChanged);
 			}
 			base.ClearItems();
 		}
@@ -148,8 +148,7 @@ namespace Infragistics.Controls.Lists
 			// CanEdit is set.
 			if (_tileView != null && _tileView.ItemsSource != null && CanEdit == false)
 			{
-				string error = XamTileView.GetString("LE_CannotModifyBoundGroups");
-				throw new InvalidOperationException(error);
+				throw new InvalidOperationException(XamTileView.GetString("LE_CannotModifyBoundGroups"));
 			}
 		}
 
