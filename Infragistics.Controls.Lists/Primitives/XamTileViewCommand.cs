@@ -564,12 +564,12 @@ namespace Infragistics.Controls.Lists
     public enum TilePanelCommand  
     {
         /// <summary>
-        /// Requests that the minimized tile previous 'page' be displayed.
+        /// Requests that the minimized tile next 'page' be displayed.
         /// </summary>
         ScrollDownMinimized,
 
         /// <summary>
-        /// Requests that the minimized tile next 'page' be displayed.
+        /// Requests that the minimized tile previous 'page' be displayed.
         /// </summary>
         ScrollUpMinimized
     }
