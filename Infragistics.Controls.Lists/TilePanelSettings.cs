@@ -354,10 +354,9 @@ namespace Infragistics.Controls.Lists
         }
 
         /// <summary>
-        /// Gets/sets a value indicating animation type for transitions when FocusedTilePane property changes.
+        /// Gets/sets a value indicating how the other tiles are rearranged when a tile is dragged and dropped.
         /// </summary>
         /// <value>Default value is Swap.</value>
-        /// <seealso cref="XamTileView.FocusedTilePane"/>
         public TilePaneTransition TilePaneTransition
         {
             // Default is Swap.
@@ -493,9 +492,6 @@ namespace Infragistics.Controls.Lists
         /// <summary>
         /// Gets/sets a value indicating the direction of the Tile flow.
         /// </summary>
-        /// <value> Indicates the orientation of the strip of minimized Tiles and also the 
-        /// maximized Tile. Also used to determine the direction of the panel 
-        /// when MaximizeMode is set to <see cref="Infragistics.Controls.Interactions.MaximizeMode.FillAvailableSpace"/>. </value>
         public System.Windows.Controls.Orientation TilePaneOrdering
         {
             // Default is Horizontal.
@@ -523,10 +519,6 @@ namespace Infragistics.Controls.Lists
         /// Gets/sets the number of Tiles that can be in a maximized state at one time.
         /// </summary>
         /// <value>Default value is 1.</value>
-        /// <remarks>Note: If the MaximizeMode is set to 
-        /// MaximizeMode.FillAvailableSpace or MaximizeMode.MaximizeOnDoubleClick, this property will be ignored.
-        /// See the following topic for more information:<br/></br>
-        /// <i>How to Set the Maximum Number of Maximized Tiles</i></remarks>
         public int MaxMaximizedTiles
         {
             // Default is 1.
