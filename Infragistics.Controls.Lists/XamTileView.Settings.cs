@@ -24,7 +24,7 @@ namespace Infragistics.Controls.Lists
 		/// Identifies the the parent <see cref="XamTileView"/>
 		/// </summary>
 		protected internal XamTileView TileView { get; set; }
-		#endregion // TileViewInternal
+		#endregion // TileView
 
 		#endregion // Internal Properties 
 

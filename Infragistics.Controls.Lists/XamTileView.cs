@@ -2231,7 +2231,7 @@ namespace Infragistics.Controls.Lists
 
 		#endregion // Events
 
-		#region Command/Parameter LookupVia MethodsVia Interface
+		#region Command/Parameter Look-up Methods via Interface
 
 		#region GetParameter
 

@@ -676,7 +676,7 @@ namespace Infragistics.Controls.Lists.Primitives
 		}
 		#endregion MinimizedStripHeight
 
-		#region MaximizedStripMaxCount Property
+		#region MaxMaximizedTiles Property
 		/// <summary>
 		/// Identifies the <see cref="MaxMaximizedTiles"/> dependency property.
 		/// </summary>
@@ -1723,7 +1723,7 @@ namespace Infragistics.Controls.Lists.Primitives
 		}
 		#endregion MeasureWithSelection
 
-		#region MeasureElements
+		#region MeasureTiles
 		private Size MeasureTiles(Size tileSize, TileState tileState)
 		{
 			// A floor of 10 keeps the cell size positive when no tile has the requested state.
@@ -1752,7 +1752,7 @@ namespace Infragistics.Controls.Lists.Primitives
 
 			return new Size(width, height);
 		}
-		#endregion //MeasureElements
+		#endregion //MeasureTiles
 
 		#region IsMinimizedAreaVertical
 		private bool IsMinimizedAreaVertical()
@@ -1768,7 +1768,7 @@ namespace Infragistics.Controls.Lists.Primitives
 		}
 		#endregion IsMinimizedAreaHorizontal
 
-		#region UpdateMinWidthAndHeight
+		#region ResolveMinimizedSize
 		private Size ResolveMinimizedSize(Size finalSize)
 		{
 			// A value below 1 is a fraction of finalSize. NaN fails both comparisons and stays
@@ -1827,9 +1827,9 @@ namespace Infragistics.Controls.Lists.Primitives
 
 			return new Size(MinimizedStripWidthResolved, MinimizedStripHeightResolved);
 		}
-		#endregion UpdateMinWidthAndHeight
+		#endregion ResolveMinimizedSize
 
-		#region UpdateMaxSize
+		#region CalculateMaximizedTilesPaneSize
 		private Size CalculateMaximizedTilesPaneSize(Size finalSize)
 		{
 			double width = finalSize.Width;
@@ -1848,7 +1848,7 @@ namespace Infragistics.Controls.Lists.Primitives
 
 			return new Size(width, height);
 		}
-		#endregion UpdateMaxSize
+		#endregion CalculateMaximizedTilesPaneSize
 
 		#region CalculateTiledSize
 		private Size CalculateTiledSize(Size cellDesiredSize, Size availableSize)
@@ -1936,7 +1936,7 @@ namespace Infragistics.Controls.Lists.Primitives
 		}
 		#endregion ResolveSelection
 
-		#region UpdateData
+		#region UpdateStateCollections
 		/// <summary>
 		/// Normal tiles are held in neither list.
 		/// </summary>
@@ -1955,7 +1955,7 @@ namespace Infragistics.Controls.Lists.Primitives
 			if (newValue == TileState.Minimized)
 				_minimizedTiles.Add(target);
 		}
-		#endregion UpdateData
+		#endregion UpdateStateCollections
 
 		#region ReloadStateCollections
 		private void ReloadStateCollections()
