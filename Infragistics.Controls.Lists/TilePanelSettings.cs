@@ -75,7 +75,7 @@ namespace Infragistics.Controls.Lists
                     "AnimationDuration",
                     typeof(Duration),
                     typeof(TilePanelSettings),
-                    new PropertyMetadata(new Duration(TimeSpan.FromMilliseconds(600)), OnAnimationDurationChanged)
+                    new PropertyMetadata(new Duration(TimeSpan.FromMilliseconds(AnimatedPanel.DefaultDuration)), OnAnimationDurationChanged)
         );
 
         /// <summary>
@@ -276,10 +276,10 @@ namespace Infragistics.Controls.Lists
                 tileView.ApplySettings();
 
                 // additional updates
-                var tp = tileView.TilePanel;
+                var panel = tileView.TilePanel;
                 // ApplySettings runs even when the view has no TilePanel. Only the panel-level
                 // resets below need one.
-                if (tp != null)
+                if (panel != null)
                 {
                     // Reset animations
                     if (name.Contains("Animation"))
@@ -287,10 +287,10 @@ namespace Infragistics.Controls.Lists
                         // This is a substring match, so AllowAnimation and AnimationDuration land
                         // here, but EasingFunction and TilePaneTransition do not. Renaming a
                         // property changes whether it reaches this branch.
-                        tp.ClearAnimations();
+                        panel.ClearAnimations();
                         // Clearing is followed by a fresh arrange pass, so the panel lays out
                         // again with the changed animation settings.
-                        tp.InvalidateArrange();
+                        panel.InvalidateArrange();
                     }
 
                     // This is an exact string match, and it must equal the name passed by
@@ -300,7 +300,7 @@ namespace Infragistics.Controls.Lists
                         // Reads the panel's own ordering after ApplySettings has run. Horizontal
                         // takes ColumnsInPage as the strip size, and any other orientation takes
                         // RowsInPage.
-                        tp.StripSize = tp.TilePaneOrdering == Orientation.Horizontal ? tileView.ColumnsInPage : tileView.RowsInPage;
+                        panel.StripSize = panel.TilePaneOrdering == Orientation.Horizontal ? tileView.ColumnsInPage : tileView.RowsInPage;
                     }
                 }
             }
@@ -354,10 +354,9 @@ namespace Infragistics.Controls.Lists
         }
 
         /// <summary>
-        /// Gets/sets a value indicating animation type for transitions when FocusedTilePane property changes.
+        /// Gets/sets a value indicating how the other tiles are rearranged when a tile is dragged and dropped.
         /// </summary>
         /// <value>Default value is Swap.</value>
-        /// <seealso cref="XamTileView.FocusedTilePane"/>
         public TilePaneTransition TilePaneTransition
         {
             // Default is Swap.
@@ -493,9 +492,6 @@ namespace Infragistics.Controls.Lists
         /// <summary>
         /// Gets/sets a value indicating the direction of the Tile flow.
         /// </summary>
-        /// <value> Indicates the orientation of the strip of minimized Tiles and also the 
-        /// maximized Tile. Also used to determine the direction of the panel 
-        /// when MaximizeMode is set to <see cref="Infragistics.Controls.Interactions.MaximizeMode.FillAvailableSpace"/>. </value>
         public System.Windows.Controls.Orientation TilePaneOrdering
         {
             // Default is Horizontal.
@@ -523,10 +519,6 @@ namespace Infragistics.Controls.Lists
         /// Gets/sets the number of Tiles that can be in a maximized state at one time.
         /// </summary>
         /// <value>Default value is 1.</value>
-        /// <remarks>Note: If the MaximizeMode is set to 
-        /// MaximizeMode.FillAvailableSpace or MaximizeMode.MaximizeOnDoubleClick, this property will be ignored.
-        /// See the following topic for more information:<br/></br>
-        /// <i>How to Set the Maximum Number of Maximized Tiles</i></remarks>
         public int MaxMaximizedTiles
         {
             // Default is 1.

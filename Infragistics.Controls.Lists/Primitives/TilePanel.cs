@@ -109,15 +109,15 @@ namespace Infragistics.Controls.Lists.Primitives
 				{
 					if (TilePaneSizing != TilePaneSizing.None)
 					{
-						Size ns = availableSize;
-						if ((TilePaneSizing & TilePaneSizing.Width) != 0) ns.Width /= ColumnsResolved;
-						if ((TilePaneSizing & TilePaneSizing.Height) != 0) ns.Height /= RowsResolved;
+						Size tileSize = availableSize;
+						if ((TilePaneSizing & TilePaneSizing.Width) != 0) tileSize.Width /= ColumnsResolved;
+						if ((TilePaneSizing & TilePaneSizing.Height) != 0) tileSize.Height /= RowsResolved;
 
 						// We should round the size value down so we get whole numbers.
-						ns.Width = System.Math.Floor(ns.Width);
-						ns.Height = System.Math.Floor(ns.Height);
+						tileSize.Width = System.Math.Floor(tileSize.Width);
+						tileSize.Height = System.Math.Floor(tileSize.Height);
 
-						_cellDesiredSize = MeasureTiles(ns, TileState.Normal);
+						_cellDesiredSize = MeasureTiles(tileSize, TileState.Normal);
 						resultSize = CalculateTiledSize(_cellDesiredSize, availableSize);
 					}
 				}
@@ -676,7 +676,7 @@ namespace Infragistics.Controls.Lists.Primitives
 		}
 		#endregion MinimizedStripHeight
 
-		#region MaximizedStripMaxCount Property
+		#region MaxMaximizedTiles Property
 		/// <summary>
 		/// Identifies the <see cref="MaxMaximizedTiles"/> dependency property.
 		/// </summary>
@@ -1033,8 +1033,7 @@ namespace Infragistics.Controls.Lists.Primitives
 			// set back to 0. That calls this handler again only if the value actually changes.
 			if (_visibleMinimizedTilesCount >= _minimizedTiles.Count || newValue < 0)
 			{
-				oldValue = 0;
-				MinimizedTilesScrollOffset = oldValue;
+				MinimizedTilesScrollOffset = 0;
 				return;
 			}
 
@@ -1226,10 +1225,8 @@ namespace Infragistics.Controls.Lists.Primitives
 				int indexReplaced = GetIndexOfChild(tilePane);
 				GetRowColFromIndex(indexDragged, out rowDragged, out colDragged, false);
 				GetRowColFromIndex(indexReplaced, out rowReplaced, out colReplaced, false);
-				// The name says rows, but the value is the number of visible tiles, and every
-				// shifted index must stay below it.
-				int rowsCount = ChildrenCount;
-				int delta = colReplaced - colDragged;
+				int tilesCount = ChildrenCount;
+				int colsDelta = colReplaced - colDragged;
 				int rowsDelta = rowReplaced - rowDragged;
 
 				bool hasPlaces = false;
@@ -1237,15 +1234,15 @@ namespace Infragistics.Controls.Lists.Primitives
 				{
 					// A slide is offered only if every index it touches stays inside the tiles.
 					// Otherwise no drop indicator is shown.
-					hasPlaces = (indexDragged < rowsCount)
-						&& (indexDragged + rowsDelta * ColumnsResolved) < rowsCount &&
-						(indexDragged + delta) < rowsCount;
+					hasPlaces = (indexDragged < tilesCount)
+						&& (indexDragged + rowsDelta * ColumnsResolved) < tilesCount &&
+						(indexDragged + colsDelta) < tilesCount;
 				}
 				else
 				{
-					hasPlaces = (indexDragged < rowsCount)
-						&& (indexDragged + delta * RowsResolved) < rowsCount &&
-						(indexDragged + rowsDelta) < rowsCount;
+					hasPlaces = (indexDragged < tilesCount)
+						&& (indexDragged + colsDelta * RowsResolved) < tilesCount &&
+						(indexDragged + rowsDelta) < tilesCount;
 				}
 
 				if (!hasPlaces) return DropIndicatorPosition.None;
@@ -1353,12 +1350,10 @@ namespace Infragistics.Controls.Lists.Primitives
 			int maxCol = ColumnsResolved - 1;
 			int maxRow = RowsResolved - 1;
 
-			// lastY is the width of a full row and lastYCount the width of the last row. lastX and
-			// lastXCount are the matching heights for columns.
-			double lastY = ColumnsResolved * size.Width;
-			double lastX = RowsResolved * size.Height;
-			double lastYCount = lastCol * size.Width;
-			double lastXCount = lastRow * size.Height;
+			double fullRowWidth = ColumnsResolved * size.Width;
+			double fullColumnHeight = RowsResolved * size.Height;
+			double lastRowWidth = lastCol * size.Width;
+			double lastColumnHeight = lastRow * size.Height;
 
 			for (int i = 0; i < count; i++)
 			{
@@ -1373,16 +1368,16 @@ namespace Infragistics.Controls.Lists.Primitives
 				if (StripHorizontalAlignment == StripHorizontalAlignment.Right)
 				{
 					if (row == maxRow && TilePaneOrdering == Orientation.Vertical)
-						offsetX = finalSize.Width - lastYCount;
+						offsetX = finalSize.Width - lastRowWidth;
 					else
-						offsetX = finalSize.Width - lastY;
+						offsetX = finalSize.Width - fullRowWidth;
 				}
 				else if (StripHorizontalAlignment == StripHorizontalAlignment.Center)
 				{
 					if (row == maxRow && TilePaneOrdering == Orientation.Vertical)
-						offsetX = finalSize.Width - lastYCount;
+						offsetX = finalSize.Width - lastRowWidth;
 					else
-						offsetX = finalSize.Width - lastY;
+						offsetX = finalSize.Width - fullRowWidth;
 
 					offsetX /= 2;
 				}
@@ -1392,17 +1387,17 @@ namespace Infragistics.Controls.Lists.Primitives
 				if (StripVerticalAlignment == StripVerticalAlignment.Bottom)
 				{
 					if (col == maxCol && TilePaneOrdering == Orientation.Horizontal)
-						offsetY = finalSize.Height - lastXCount;
+						offsetY = finalSize.Height - lastColumnHeight;
 					else
-						offsetY = finalSize.Height - lastX;
+						offsetY = finalSize.Height - fullColumnHeight;
 				}
 				else if (StripVerticalAlignment == StripVerticalAlignment.Center)
 				{
 
 					if (col == maxCol && TilePaneOrdering == Orientation.Horizontal)
-						offsetY = finalSize.Height - lastXCount;
+						offsetY = finalSize.Height - lastColumnHeight;
 					else
-						offsetY = finalSize.Height - lastX;
+						offsetY = finalSize.Height - fullColumnHeight;
 
 					offsetY /= 2;
 				}
@@ -1617,12 +1612,11 @@ namespace Infragistics.Controls.Lists.Primitives
 			}
 
 			// Both size pairs start at 10 so an empty or zero-size group still gets a non-zero
-			// cell. maxWidth and maxHeight collect the largest minimized tile; minWidth and
-			// minHeight collect the largest maximized tile.
-			double maxWidth = 10;
-			double maxHeight = 10;
-			double minWidth = 10;
-			double minHeight = 10;
+			// cell. Each pair collects the largest desired size of its group.
+			double minimizedWidth = 10;
+			double minimizedHeight = 10;
+			double maximizedWidth = 10;
+			double maximizedHeight = 10;
 
 			int count = ChildrenCount;
 			for (int i = 0; i < count; i++)
@@ -1633,39 +1627,39 @@ namespace Infragistics.Controls.Lists.Primitives
 				{
 					element.Measure(sizeMin);
 
-					var esw = element.DesiredSize.Width;
-					if (maxWidth < esw)
-						maxWidth = esw;
+					var desiredWidth = element.DesiredSize.Width;
+					if (minimizedWidth < desiredWidth)
+						minimizedWidth = desiredWidth;
 
-					var esh = element.DesiredSize.Height;
-					if (maxHeight < esh)
-						maxHeight = esh;
+					var desiredHeight = element.DesiredSize.Height;
+					if (minimizedHeight < desiredHeight)
+						minimizedHeight = desiredHeight;
 				}
 				else
 				{
 					element.Measure(sizeMax);
 
-					var esw = element.DesiredSize.Width;
-					if (minWidth < esw)
-						minWidth = esw;
+					var desiredWidth = element.DesiredSize.Width;
+					if (maximizedWidth < desiredWidth)
+						maximizedWidth = desiredWidth;
 
-					double esh = element.DesiredSize.Height;
-					if (minHeight < esh)
-						minHeight = esh;
+					double desiredHeight = element.DesiredSize.Height;
+					if (maximizedHeight < desiredHeight)
+						maximizedHeight = desiredHeight;
 				}
 			}
 
 			// An absolute strip height overrides the measured minimized height.
 			if (MinimizedStripHeight > 1)
-				maxHeight = MinimizedStripHeight;
+				minimizedHeight = MinimizedStripHeight;
 
 			if (IsMinimizedAreaHorizontal())
 			{
-				_minimizedCellSize = new Size(maxWidth, sizeMin.Height);
+				_minimizedCellSize = new Size(minimizedWidth, sizeMin.Height);
 			}
 			else if (IsMinimizedAreaVertical())
 			{
-				_minimizedCellSize = new Size(sizeMin.Width, maxHeight);
+				_minimizedCellSize = new Size(sizeMin.Width, minimizedHeight);
 			}
 
 			// With unlimited width, the width is built from the content. Example: a maximized
@@ -1676,18 +1670,16 @@ namespace Infragistics.Controls.Lists.Primitives
 				if (IsMinimizedAreaHorizontal())
 				{
 					availableSize.Width = MinimizedTilePaneSizing
-						? minWidth * _maximizedTiles.Count
-						: System.Math.Max(minWidth * _maximizedTiles.Count, maxWidth * _minimizedTiles.Count);
+						? maximizedWidth * _maximizedTiles.Count
+						: System.Math.Max(maximizedWidth * _maximizedTiles.Count, minimizedWidth * _minimizedTiles.Count);
 				}
 				else if (!double.IsNaN(MinimizedStripWidth))
 				{
-					double maxedSize = minWidth;
 					if (MinimizedStripWidth > 1)
-						availableSize.Width = maxedSize + MinimizedStripWidth;
+						availableSize.Width = maximizedWidth + MinimizedStripWidth;
 					else
 					{
-						double final = maxedSize / (1 - MinimizedStripWidth);
-						availableSize.Width = final;
+						availableSize.Width = maximizedWidth / (1 - MinimizedStripWidth);
 					}
 				}
 				else //if both size are NaN
@@ -1695,7 +1687,7 @@ namespace Infragistics.Controls.Lists.Primitives
 					availableSize.Width = _maximizedDesiredSize.Width + _minimizedDesiredSize.Width;
 				}
 
-				_minimizedCellSize = new Size(maxWidth, maxHeight);
+				_minimizedCellSize = new Size(minimizedWidth, minimizedHeight);
 			}
 
 			// Same derivation for unlimited height, with the roles of the two strip axes swapped.
@@ -1704,20 +1696,18 @@ namespace Infragistics.Controls.Lists.Primitives
 				if (IsMinimizedAreaVertical())
 				{
 					availableSize.Height = MinimizedTilePaneSizing
-						? minHeight * _maximizedTiles.Count
-						: System.Math.Max(minHeight * _maximizedTiles.Count, maxHeight * _minimizedTiles.Count);
+						? maximizedHeight * _maximizedTiles.Count
+						: System.Math.Max(maximizedHeight * _maximizedTiles.Count, minimizedHeight * _minimizedTiles.Count);
 				}
 				else
 				{
 					if (!double.IsNaN(MinimizedStripHeight))
 					{
-						double maxedSizeInner = minHeight;
 						if (MinimizedStripHeight > 1)
-							availableSize.Height = maxedSizeInner + MinimizedStripHeight;
+							availableSize.Height = maximizedHeight + MinimizedStripHeight;
 						else
 						{
-							double final = maxedSizeInner / (1 - MinimizedStripHeight);
-							availableSize.Height = final;
+							availableSize.Height = maximizedHeight / (1 - MinimizedStripHeight);
 						}
 					}
 					else
@@ -1726,14 +1716,14 @@ namespace Infragistics.Controls.Lists.Primitives
 					}
 				}
 
-				_minimizedCellSize = new Size(maxWidth, maxHeight);
+				_minimizedCellSize = new Size(minimizedWidth, minimizedHeight);
 			}
 
 			return availableSize;
 		}
 		#endregion MeasureWithSelection
 
-		#region MeasureElements
+		#region MeasureTiles
 		private Size MeasureTiles(Size tileSize, TileState tileState)
 		{
 			// A floor of 10 keeps the cell size positive when no tile has the requested state.
@@ -1750,19 +1740,19 @@ namespace Infragistics.Controls.Lists.Primitives
 				if (currentTileState == tileState)
 				{
 					element.Measure(tileSize);
-					var esw = element.DesiredSize.Width;
-					if (width < esw)
-						width = esw;
+					var desiredWidth = element.DesiredSize.Width;
+					if (width < desiredWidth)
+						width = desiredWidth;
 
-					var esh = element.DesiredSize.Height;
-					if (height < esh)
-						height = esh;
+					var desiredHeight = element.DesiredSize.Height;
+					if (height < desiredHeight)
+						height = desiredHeight;
 				}
 			}
 
 			return new Size(width, height);
 		}
-		#endregion //MeasureElements
+		#endregion //MeasureTiles
 
 		#region IsMinimizedAreaVertical
 		private bool IsMinimizedAreaVertical()
@@ -1778,7 +1768,7 @@ namespace Infragistics.Controls.Lists.Primitives
 		}
 		#endregion IsMinimizedAreaHorizontal
 
-		#region UpdateMinWidthAndHeight
+		#region ResolveMinimizedSize
 		private Size ResolveMinimizedSize(Size finalSize)
 		{
 			// A value below 1 is a fraction of finalSize. NaN fails both comparisons and stays
@@ -1837,9 +1827,9 @@ namespace Infragistics.Controls.Lists.Primitives
 
 			return new Size(MinimizedStripWidthResolved, MinimizedStripHeightResolved);
 		}
-		#endregion UpdateMinWidthAndHeight
+		#endregion ResolveMinimizedSize
 
-		#region UpdateMaxSize
+		#region CalculateMaximizedTilesPaneSize
 		private Size CalculateMaximizedTilesPaneSize(Size finalSize)
 		{
 			double width = finalSize.Width;
@@ -1858,7 +1848,7 @@ namespace Infragistics.Controls.Lists.Primitives
 
 			return new Size(width, height);
 		}
-		#endregion UpdateMaxSize
+		#endregion CalculateMaximizedTilesPaneSize
 
 		#region CalculateTiledSize
 		private Size CalculateTiledSize(Size cellDesiredSize, Size availableSize)
@@ -1946,7 +1936,7 @@ namespace Infragistics.Controls.Lists.Primitives
 		}
 		#endregion ResolveSelection
 
-		#region UpdateData
+		#region UpdateStateCollections
 		/// <summary>
 		/// Normal tiles are held in neither list.
 		/// </summary>
@@ -1965,7 +1955,7 @@ namespace Infragistics.Controls.Lists.Primitives
 			if (newValue == TileState.Minimized)
 				_minimizedTiles.Add(target);
 		}
-		#endregion UpdateData
+		#endregion UpdateStateCollections
 
 		#region ReloadStateCollections
 		private void ReloadStateCollections()
@@ -1993,9 +1983,7 @@ namespace Infragistics.Controls.Lists.Primitives
 		{
 			// Returns -1 for children that are not in Children or are collapsed.
 			int indexRaw = Children.IndexOf(element);
-			int index = _children.IndexOf(indexRaw);
-
-			return index;
+			return _children.IndexOf(indexRaw);
 		}
 
 		#endregion //GetIndexOfChild
@@ -2074,7 +2062,7 @@ namespace Infragistics.Controls.Lists.Primitives
 				{
 					if (child != dragElement)
 					{
-						Rect bounds = VisualTreeHelper_GetDescendantBounds(child);
+						Rect bounds = GetBoundsInPanel(child);
 						// The quick bounds test uses the transformed box. The transform offset is
 						// then checked again against RenderSize, and a mismatch means no target at
 						// all rather than trying further children.
@@ -2107,8 +2095,8 @@ namespace Infragistics.Controls.Lists.Primitives
 		} 
 		#endregion //FindOverlapingElementIndex
 
-		#region VisualTreeHelper_GetDescendantBounds
-		private Rect VisualTreeHelper_GetDescendantBounds(UIElement element)
+		#region GetBoundsInPanel
+		private Rect GetBoundsInPanel(UIElement element)
 		{
 			GeneralTransform transform = element.TransformToVisual(this);
 			Rect bounds = new Rect(new Point(), element.RenderSize);
@@ -2117,7 +2105,7 @@ namespace Infragistics.Controls.Lists.Primitives
 
 			return bounds;
 		}
-		#endregion VisualTreeHelper_GetDescendantBounds
+		#endregion GetBoundsInPanel
 
 		#region Swap
 		private bool Swap(int firstIndex, int secondIndex)
@@ -2268,17 +2256,15 @@ namespace Infragistics.Controls.Lists.Primitives
 		private bool CanSlideColumn(int startIndex, int startRow, int endRow)
 		{
 			int step = GetStepByRows(startRow, endRow);
-			int colsRatio = Math.Abs(endRow - startRow);
-			int result = startIndex + colsRatio * step;
-			return CheckShiftBounds(startIndex, result);
+			int rowsRatio = Math.Abs(endRow - startRow);
+			return CheckShiftBounds(startIndex, startIndex + rowsRatio * step);
 		}
 
 		private bool CanSlideRow(int startIndex, int startCol, int endCol)
 		{
 			int step = GetStepByColumns(startCol, endCol);
-			int rowsRatio = Math.Abs(endCol - startCol);
-			int result = startIndex + rowsRatio * step;
-			return CheckShiftBounds(startIndex, result);
+			int colsRatio = Math.Abs(endCol - startCol);
+			return CheckShiftBounds(startIndex, startIndex + colsRatio * step);
 
 		}
 
